@@ -115,12 +115,12 @@ public class LevelManager : Singletone<LevelManager>
 
 	private IEnumerator Start()
 	{
-		// The short delay comes before the tagged Player, Enemy and Scenario objects are looked
-		// up.
-		yield return new WaitForSeconds(0.5f);
 		// Round 1 waits timeToWait before starting; Update adds another 2 s before a timeout is
 		// allowed.
 		timeToWaitInternal = Time.time + timeToWait;
+		// The short delay comes before the tagged Player, Enemy and Scenario objects are looked
+		// up.
+		yield return new WaitForSeconds(0.5f);
 		UpdatePlayersWinCount();
 		winner = string.Empty;
 		_player = GameObject.FindWithTag("Player");

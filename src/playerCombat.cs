@@ -14,7 +14,7 @@ public class playerCombat : MonoBehaviour
 	public float attackLenght = 1.95f;
 
 	// Seconds between two attacks
-	public float attackRatio = 1;
+	public float attackRatio = 0.5f;
 
 	// SFX
 	public AudioClip attackMissed;

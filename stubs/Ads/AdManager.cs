@@ -14,6 +14,11 @@ public class AdManager : Singletone<AdManager>
 	public default_ad defaultAd = default_ad.StartApp;
 	private ShowResult videoState = ShowResult.Failed;
 
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	public void mostrar_interstitial()
 	{
 		Debug.Log("[ads] interstitial shown");

@@ -50,6 +50,11 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 public class ConnectGooglePlay : Singletone<ConnectGooglePlay>
 {
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	public void ShowLeaderBoardsUI()
 	{
 		Dictionary<string, int> scores = SA_Singleton<GooglePlayManager>.instance.scores;

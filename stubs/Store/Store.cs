@@ -39,7 +39,11 @@ namespace SIS
 
 		private static void Save() { PlayerPrefs.SetString(prefsKey, Data.ToJsonString()); }
 
-		void Awake() { Init(); }
+		void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+			Init();
+		}
 
 		public void Init()
 		{
