@@ -34,11 +34,12 @@ namespace Host
 				switch (words[0])
 				{
 					case "press":
+						// A finger needs a frame on the screen before and after a tap.
+						Wait(Engine.FrameStep);
 						int nth = words.Length > 2 ? int.Parse(words[2]) : 1;
 						GameObject target = Engine.FindAll(words[1]).Skip(nth - 1).FirstOrDefault();
 						Engine.Print(target == null ? "[touch] no active " + words[1] + " to press"
 							: Engine.Tap(target) ? "[touch] pressed " + words[1] : "[touch] " + words[1] + " does not take touches now");
-						// A finger needs at least a frame between two taps.
 						Wait(Engine.FrameStep);
 						break;
 					case "slide":
