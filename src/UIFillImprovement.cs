@@ -27,7 +27,7 @@ public class UIFillImprovement : MonoBehaviour {
 
 	public void MechaSelectionChanged(int _newMecha){
 		mechaSelected = _newMecha;
-		FillDetails();
+		HighLightImprovement(improveButton.improveChosen);
 	}
 
 	public void UpdateScreenAfterImprovent(int _index){

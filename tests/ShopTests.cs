@@ -32,6 +32,10 @@ public class ShopTests
 		Assert.Equal("LEVEL 1", Text("LevelLeft"));
 		Assert.Equal("Health    110", Text("HealthNow"));
 		Assert.Equal("health2", Play.Find<UISprite>("Health").spriteName);
+		Play.Do("press Left");
+		Assert.Equal("LEVEL 0", Text("LevelLeft"));
+		Assert.Equal("500", Text("Price"));
+		Play.Do("press Right");
 
 		Play.Do("press Buy", "press Buy");
 		Assert.Equal(2000, Shop.goldCurrency);

@@ -68,8 +68,6 @@ namespace UnityEngine
 			finally { buildingPrefabs = false; }
 		}
 
-		public static bool IsPrefab(GameObject go) { return go.isPrefab; }
-
 		public static void LoadScene(int buildIndex)
 		{
 			pendingScene = buildIndex;

@@ -44,8 +44,6 @@ namespace UnityEngine
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
 		public static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -190,7 +188,8 @@ namespace UnityEngine
 
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+		/// <summary>Both ends included.</summary>
+		public static float Range(float min, float max) { return min + generator.Next(0, 1000001) / 1000000f * (max - min); }
 	}
 
 	public struct Color

@@ -186,8 +186,6 @@ namespace UnityEngine
 
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -202,11 +200,7 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-
-		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
 
 		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
 	}
