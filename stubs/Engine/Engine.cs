@@ -2,6 +2,8 @@
 // components, messages sent by name through reflection, coroutines, invokes, Instantiate, Destroy
 // and scene loading. Nothing is drawn. The host registers one scene builder per build index and
 // drives the frames; every error a script throws is printed as the engine's console would.
+// As in the engine, coroutines and invokes go on while their component is disabled; making an
+// object inactive stops its coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
