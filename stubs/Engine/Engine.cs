@@ -78,7 +78,8 @@ namespace UnityEngine
 
 		internal static void RequestScene(int buildIndex) { pendingScene = buildIndex; }
 
-		internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(g => !g.isDestroyed).ToList(); }
+		/// <summary>A copy, so that callers may create or destroy objects while they go through it.</summary>
+		internal static List<GameObject> LiveObjects() { return new List<GameObject>(objects); }
 
 		internal static void Register(GameObject go)
 		{
@@ -140,7 +141,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(b.GetType(), method, false);
 			if (m == null || m.GetParameters().Length != 0) return;
 			object result = Call(b, m, null);
-			if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, method);
+			if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine);
 		}
 
 		private static object Call(object target, MethodInfo m, object[] args)
@@ -206,16 +207,16 @@ namespace UnityEngine
 					catch (Exception e) { LogException(e); continue; }
 				}
 				object result = Call(c, m, args);
-				if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine, methodName);
+				if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
 			}
 			return received;
 		}
 
 		// ---------------------------------------------------------------- coroutines and invokes
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner };
 			co.routines.Push(routine);
 			if (!owner.gameObject.activeInHierarchy)
 			{
@@ -225,15 +226,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
-		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.methodName == methodName).ToList())
-			{
-				co.done = true;
-				coroutines.Remove(co);
-			}
 		}
 
 		private static void Advance(Coroutine co)
@@ -252,11 +244,9 @@ namespace UnityEngine
 				object current = top.Current;
 				if (current is WaitForSeconds wait) { co.resumeAt = Time.time + wait.seconds; co.resumeFrame = frameCount + 1; return; }
 				if (current is IEnumerator nested) { co.routines.Push(nested); continue; }
-				if (current is Coroutine other) { co.waitingFor = other; co.resumeFrame = frameCount + 1; return; }
 				co.resumeAt = 0; co.resumeFrame = frameCount + 1;
 				return;
 			}
-			co.done = true;
 			coroutines.Remove(co);
 		}
 
@@ -300,11 +290,9 @@ namespace UnityEngine
 
 			foreach (Coroutine co in coroutines.ToList())
 			{
-				if (co.done || !coroutines.Contains(co)) continue;
+				if (!coroutines.Contains(co)) continue;
 				if (co.owner.isDestroyed) { coroutines.Remove(co); continue; }
 				if (co.resumeFrame > frameCount || co.resumeAt > Time.time) continue;
-				if (co.waitingFor != null && !co.waitingFor.done) continue;
-				co.waitingFor = null;
 				Advance(co);
 			}
 
@@ -335,12 +323,6 @@ namespace UnityEngine
 			if (call == null) return;
 			try { call(); }
 			catch (Exception e) { LogException(e); }
-		}
-
-		public static void Run(float seconds)
-		{
-			int frames = (int)Math.Round(seconds / FrameStep);
-			for (int i = 0; i < frames; i++) Step();
 		}
 
 		// ---------------------------------------------------------------- destroy and scenes
@@ -397,7 +379,7 @@ namespace UnityEngine
 			Application.loadedLevel = index;
 			Print("[engine] scene " + index + " loaded");
 			BuildDeferred(builder);
-			foreach (GameObject go in LiveObjects().ToList())
+			foreach (GameObject go in LiveObjects())
 				if (go.activeInHierarchy) Deliver(go, "OnLevelWasLoaded", index, true);
 		}
 
@@ -503,7 +485,7 @@ namespace UnityEngine
 			return LiveObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
 		}
 
-		public static List<GameObject> AllObjects() { return LiveObjects().ToList(); }
+		public static List<GameObject> AllObjects() { return LiveObjects(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -157,8 +157,7 @@ namespace UnityEngine
 				string[] parts = name.Trim('/').Split('/');
 				foreach (GameObject root in Engine.LiveObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
 				{
-					Transform t = root.transform.FindChild(string.Join("/", parts.Skip(1)));
-					if (parts.Length == 1) t = root.transform;
+					Transform t = parts.Length == 1 ? root.transform : root.transform.FindChild(string.Join("/", parts.Skip(1)));
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 				return null;
@@ -231,9 +230,6 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
 		internal float resumeAt;
 		internal int resumeFrame;
-		internal Coroutine waitingFor;
-		internal bool done;
-		internal string methodName;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -242,7 +238,7 @@ namespace UnityEngine
 		internal Action updateCall, lateUpdateCall;
 		internal bool callsResolved;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -251,10 +247,8 @@ namespace UnityEngine
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { Engine.ConvertArg(value, m.GetParameters()[0].ParameterType) };
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args));
 		}
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 

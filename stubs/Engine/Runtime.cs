@@ -1,6 +1,6 @@
 // Stand-in for the game engine's static services: Time, Debug (the console), Application,
-// PlayerPrefs (kept in a JSON file; the environment variable PLAYERPREFS_FILE, or
-// Engine-independent PlayerPrefs.path, picks it), Handheld and AudioListener.
+// PlayerPrefs (kept in a JSON file: PlayerPrefs.path, or else the environment variable
+// PLAYERPREFS_FILE, picks it), Handheld and AudioListener.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,7 +72,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void Set(object value)
+		private static void Save()
 		{
 			string dir = Path.GetDirectoryName(path);
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
@@ -82,7 +82,7 @@ namespace UnityEngine
 		private static void Put(string key, object value)
 		{
 			Values[key] = JsonSerializer.SerializeToElement(value);
-			Set(value);
+			Save();
 		}
 
 		public static void SetInt(string key, int value) { Put(key, value); }
@@ -107,7 +107,7 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			Values.Clear();
-			Set(null);
+			Save();
 		}
 	}
 }
