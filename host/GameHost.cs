@@ -84,7 +84,7 @@ namespace Host
 			int frames = (int)Math.Round(seconds / Engine.FrameStep);
 			for (int i = 0; i < frames; i++)
 			{
-				foreach (GameObject go in Engine.AllObjects())
+				foreach (GameObject go in Engine.LiveObjects())
 					if (go.GetComponent<EasyJoystick>() is EasyJoystick stick) stick.JoystickAxis = stickAxis;
 				Engine.Step();
 			}
@@ -94,7 +94,7 @@ namespace Host
 		public static string Show()
 		{
 			StringBuilder text = new StringBuilder("[show] scene " + Application.loadedLevel);
-			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null))
+			foreach (GameObject root in Engine.LiveObjects().Where(g => g.transform.parent == null))
 				Describe(root, 1, text);
 			GameObject gm = GameObject.Find("GameManager");
 			AudioSource music = gm != null ? gm.GetComponent<AudioSource>() : null;

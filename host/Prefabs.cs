@@ -61,7 +61,6 @@ namespace Host
 				UILabel itemName = Label("Name", shopItem), desc = Label("Desc", shopItem);
 				BotonBuy buy = Button("Buy", shopItem).Add<BotonBuy>();
 				shopItem.Add<ItemShopUnit>(u => { u.itemSprite = icon; u.itemName = itemName; u.itemDesc = desc; u.itemBuyButton = buy; });
-				return null;
 			});
 		}
 

@@ -101,7 +101,7 @@ namespace Host
 			showcase.Add<playerStatus>().Disabled();
 			showcase.Add<playerAnimationMecanim>(a => { a.isIA = true; a.BloodSplatter = prefabs.blood; });
 			showcase.Add<AutoRotate>();
-			showcase.Add<RandomFight>(r => r._delay = 1f);
+			showcase.Add<RandomFightMecanim>();
 		}
 
 		/// <summary>The energy shop popup of the selection and results screens.</summary>
@@ -206,8 +206,8 @@ namespace Host
 			pro.gameObject.Add<BotonOpciones>(b => b._yoSoy = BotonOpciones.BotonesOpciones.eControlModePro);
 			UIButton standard = Button("StandardController", ui).GetComponent<UIButton>();
 			standard.gameObject.Add<BotonOpciones>(b => b._yoSoy = BotonOpciones.BotonesOpciones.eControlModeBasic);
-			GameObject pro1 = Sprite("ProBackground1", ui, "bg_off").gameObject, pro2 = Sprite("ProBackground2", ui, "bg_on").gameObject;
-			GameObject std1 = Sprite("StandardBackground1", ui, "bg_off").gameObject, std2 = Sprite("StandardBackground2", ui, "bg_on").gameObject;
+			GameObject pro1 = Sprite("ProBackground1", ui, "bg_on").gameObject, pro2 = Sprite("ProBackground2", ui, "bg_off").gameObject;
+			GameObject std1 = Sprite("StandardBackground1", ui, "bg_on").gameObject, std2 = Sprite("StandardBackground2", ui, "bg_off").gameObject;
 			Obj("MusicSlider", ui).Add<UISlider>().gameObject.Add<SaveVolumeSlider>(s => s.SliderType = SaveVolumeSlider.sliderType.Music);
 			MenuButton("Back", ui, BotonMenu.Botones.eBack);
 			MenuButton("ResetSaveData", ui, BotonMenu.Botones.eResetSaveData);

@@ -9,11 +9,6 @@ public class RingSkybox : MonoBehaviour
 
 	public void changeSkyBoxMaterial()
 	{
-		Skybox cameraSky = Camera.main.GetComponent<Skybox>();
-		if (cameraSky == null)
-		{
-			cameraSky = Camera.main.gameObject.AddComponent<Skybox>();
-		}
-		cameraSky.material = skyBox;
+		Camera.main.GetComponent<Skybox>().material = skyBox;
 	}
 }

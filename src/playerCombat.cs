@@ -108,11 +108,7 @@ public class playerCombat : MonoBehaviour
 			enemy.SendMessage("SetImpulseTime", impulseTime);
 			enemy.SendMessage("Impulse", 0.1f);
 			// The attacker pays 1.5 times the damage dealt in stamina.
-			myStatus.stamina -= damageCaused * 1.5f;
-			if(myStatus.stamina < 0)
-			{
-				myStatus.stamina = 0;
-			}
+			myStatus.LoseStamina(damageCaused * 1.5f);
 			audio.PlayOneShot(hitType == "Combo" ? attackRight : attackLeft);
 			hitSuccess = true;
 		}else

@@ -14,6 +14,7 @@ public class playerStatus : MonoBehaviour
 	public float stamina = 100;
 	public int staminaRecuperationFactor = 5;
 	private bool isDead = false;
+	private bool waitingPotion = false;
 
 	// Set every frame by playerAnimationMecanim from the guard button
 	public bool isCovered = false;
@@ -42,6 +43,16 @@ public class playerStatus : MonoBehaviour
 		}
 	}
 
+	// The game stays paused until the death potion panel is answered, even when the enemy's bullet time
+	// sets the time scale again after the killing blow
+	void LateUpdate()
+	{
+		if(waitingPotion)
+		{
+			Time.timeScale = 0f;
+		}
+	}
+
 	// Stamina comes back over time, up to its maximum
 	void RegenerateStamina()
 	{
@@ -51,7 +62,7 @@ public class playerStatus : MonoBehaviour
 		}
 	}
 
-	void LoseStamina(float amount)
+	public void LoseStamina(float amount)
 	{
 		stamina -= amount;
 
@@ -86,6 +97,7 @@ public class playerStatus : MonoBehaviour
 		{
 			life = 0;
 			Time.timeScale = 0f;
+			waitingPotion = true;
 			Singletone<LevelManager>.instance.panelDeathPotion.SetActive(true);
 		}
 	}
@@ -93,12 +105,14 @@ public class playerStatus : MonoBehaviour
 	// Death potion used: the fight goes on with full life
 	public void SetPlayerRegenerate()
 	{
+		waitingPotion = false;
 		life = maxLife;
 	}
 
 	// Death potion refused: knock out
 	public void SetPlayerDeath()
 	{
+		waitingPotion = false;
 		gameObject.SendMessage("Dead", true);
 		Singletone<LevelManager>.instance.KO("player");
 	}

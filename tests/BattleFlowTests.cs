@@ -4,8 +4,6 @@ using Xunit;
 /// <summary>Pause, death potion and the results screen, played from the start.</summary>
 public class BattleFlowTests
 {
-	static AudioSource Music { get { return GameObject.Find("GameManager").GetComponent<AudioSource>(); } }
-
 	[Fact]
 	public void PauseStopsTheFightAndItsButtonsContinueRetryOrExit()
 	{
@@ -14,7 +12,7 @@ public class BattleFlowTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(GameObject.Find("UI Root/PausePanel") != null);
 		Assert.True(GameObject.Find("UI Root/HUDStandard") == null);
-		Assert.False(Music.isPlaying);
+		Assert.False(Play.Music.isPlaying);
 		int clock = Singletone<LevelManager>.instance.getCurrentTime();
 		Play.Do("wait 3");
 		Assert.Equal(clock, Singletone<LevelManager>.instance.getCurrentTime());
@@ -26,7 +24,7 @@ public class BattleFlowTests
 		Play.Do("press Continue");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(GameObject.Find("UI Root/HUDStandard") != null);
-		Assert.True(Music.isPlaying);
+		Assert.True(Play.Music.isPlaying);
 
 		LevelManager first = Singletone<LevelManager>.instance;
 		Play.Do("press Pause", "press Retry", "wait 1");
@@ -45,7 +43,7 @@ public class BattleFlowTests
 	{
 		Play.ToRoundOne();
 		playerStatus status = Play.Player.GetComponent<playerStatus>();
-		Singletone<InAppShop>.instance.SustractGas(10);
+		Play.Shop.SustractGas(10);
 		status.life = 1;
 		Play.Player.SendMessage("Damage", 5f);
 		Play.Do("wait 1.1");
@@ -56,14 +54,14 @@ public class BattleFlowTests
 		Assert.True(GameObject.Find("UI Root/PotionPanel") != null);
 
 		Play.Do("press WatchVideo");
-		Assert.Equal(1, Singletone<InAppShop>.instance.deathPotion);
-		Assert.Equal(22 + 13, Singletone<InAppShop>.instance.gasTank);
-		Assert.Equal(4, Singletone<InAppShop>.instance.videos);
+		Assert.Equal(1, Play.Shop.deathPotion);
+		Assert.Equal(22 + 13, Play.Shop.gasTank);
+		Assert.Equal(4, Play.Shop.videos);
 		Assert.Equal("1", Play.Find<UILabel>("PotionCount").text);
 		Assert.Equal("watch\nvideo\n( 4 )", Play.Find<UILabel>("VideosLabel").text);
 
 		Play.Do("press UsePotion");
-		Assert.Equal(0, Singletone<InAppShop>.instance.deathPotion);
+		Assert.Equal(0, Play.Shop.deathPotion);
 		Assert.Equal(100f, status.getLife(), 3);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(GameObject.Find("UI Root/PotionPanel") == null);
@@ -91,10 +89,10 @@ public class BattleFlowTests
 		Assert.Equal("random\nfight", Play.Find<UILabel>("Text").text);
 
 		GameObject player = Play.Player;
-		int gas = Singletone<InAppShop>.instance.gasTank;
+		int gas = Play.Shop.gasTank;
 		Play.Do("press NextBattle", "wait 0.5");
 		Assert.Equal(5, Application.loadedLevel);
-		Assert.Equal(gas - Singletone<InAppShop>.instance.GetMinimumGasToPlay(), Singletone<InAppShop>.instance.gasTank);
+		Assert.Equal(gas - Play.Shop.GetMinimumGasToPlay(), Play.Shop.gasTank);
 		Assert.Same(player, Play.Player);
 		Assert.Equal(1, GameObject.FindWithTag("Scenario") == null ? 0 : 1);
 		int enemyNumber = System.Convert.ToInt32(Play.Enemy.name.Substring(10, 2));
@@ -106,17 +104,17 @@ public class BattleFlowTests
 	{
 		WinOnPoints();
 		string enemy = Play.Enemy.name;
-		Singletone<InAppShop>.instance.SustractGas(Singletone<InAppShop>.instance.gasTank - 5);
+		Play.Shop.SustractGas(Play.Shop.gasTank - 5);
 		Play.Do("press Continue");
 		Assert.True(GameObject.Find("UI Root/ShopPanel") != null);
-		Assert.Equal(5, Singletone<InAppShop>.instance.gasTank);
+		Assert.Equal(5, Play.Shop.gasTank);
 		Assert.Equal(6, Application.loadedLevel);
 
-		Singletone<InAppShop>.instance.AddGas(20);
+		Play.Shop.AddGas(20);
 		Play.Do("press Continue", "wait 1");
 		Assert.Equal(5, Application.loadedLevel);
 		Assert.Equal(enemy, Play.Enemy.name);
-		Assert.Equal(25 - Singletone<InAppShop>.instance.GetMinimumGasToPlay(), Singletone<InAppShop>.instance.gasTank);
+		Assert.Equal(25 - Play.Shop.GetMinimumGasToPlay(), Play.Shop.gasTank);
 	}
 
 	[Fact]

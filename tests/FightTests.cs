@@ -30,14 +30,21 @@ public class FightTests
 	}
 
 	[Fact]
-	public void LifeAtZeroPausesForThePotionAndRefusingItIsAKnockOut()
+	public void AnEnemyComboThatEndsTheLifePausesUntilThePotionIsAnsweredAndRefusingItIsAKnockOut()
 	{
 		Play.ToRoundOne();
 		Status.life = 1;
-		Play.Player.SendMessage("Damage", 5f);
+		Ai.comboPercent = 100;
+		Play.PlaceEnemy(1f);
+		Ai.enabled = true;
+		Play.Do("wait 3");
+		Assert.Equal(0f, Status.getLife());
+		string clock = Play.Find<UILabel>("Time").text;
+		Play.Do("wait 3");
 		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(clock, Play.Find<UILabel>("Time").text);
 		Assert.True(GameObject.Find("PotionPanel").activeSelf);
-		Assert.False(GameObject.Find("GameManager").GetComponent<AudioSource>().isPlaying);
+		Assert.False(Play.Music.isPlaying);
 
 		Play.Do("press Close");
 		Assert.Equal("Enemy", LevelManager.winner);
@@ -140,7 +147,7 @@ public class FightTests
 		Tap("Punch");
 		Play.Do("wait 0.6");
 		Assert.Equal("PlayerKO", LevelManager.winner);
-		Assert.Equal(5000 + 200, Singletone<InAppShop>.instance.goldCurrency);
+		Assert.Equal(5000 + 200, Play.Shop.goldCurrency);
 		Assert.Equal(6, PlayerPrefs.GetInt("unlocksEnemies"));
 
 		Play.Do("wait 3.5");
@@ -165,8 +172,8 @@ public class FightTests
 		Play.Do("wait 46");
 		Assert.Equal("Player", LevelManager.winner);
 		Assert.False(LevelManager.isKnockOut);
-		int prize = Singletone<InAppShop>.instance.premiosSPQuick[Singletone<GameManager>.instance._indexEnemySelected];
-		Assert.Equal(5000 + prize, Singletone<InAppShop>.instance.goldCurrency);
+		int prize = Play.Shop.premiosSPQuick[Singletone<GameManager>.instance._indexEnemySelected];
+		Assert.Equal(5000 + prize, Play.Shop.goldCurrency);
 		Play.Do("wait 3.5");
 		Assert.Equal("you win", Play.Find<UILabel>("ResultLabel").text);
 		Assert.Equal("to unlock new bosses, fight in \nchampionship mode", Play.Find<UILabel>("ResultDetail").text);
@@ -182,7 +189,7 @@ public class FightTests
 		Singletone<GameManager>.instance.ChangeVibration();
 		Singletone<GameManager>.instance.SaveVibrateOption();
 		Play.Again();
-		Play.Do("wait 3", "press QuickGame", "wait 1", "press Continue", "wait 6");
+		Play.StartRoundOne();
 		Assert.False(Singletone<GameManager>.instance.GetVibration());
 		Play.Player.SendMessage("Damage", 1f);
 		Assert.False(Play.Logged("[device] vibrate"));

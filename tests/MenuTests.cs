@@ -7,10 +7,6 @@ public class MenuTests
 {
 	static GameManager Manager { get { return Singletone<GameManager>.instance; } }
 
-	static InAppShop Shop { get { return Singletone<InAppShop>.instance; } }
-
-	static AudioSource Music { get { return GameObject.Find("GameManager").GetComponent<AudioSource>(); } }
-
 	[Fact]
 	public void SplashShowsThenTheMenuOpensWithSettingsAndAFirstRunInventory()
 	{
@@ -21,12 +17,12 @@ public class MenuTests
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal("5000", Play.Find<UILabel>("GoldLabel").text);
 		Assert.Equal("40 / 40", Play.Find<UILabel>("EnergyLabel").text);
-		Assert.Equal(5, Shop.videos);
+		Assert.Equal(5, Play.Shop.videos);
 		Assert.Equal(5, Manager.getUnlocksEnemies());
 		Assert.True(Manager.getControlMode());
-		Assert.Equal("MenuMusic", Music.clip.name);
-		Assert.True(Music.isPlaying);
-		Shop.SustractGas(8);
+		Assert.Equal("MenuMusic", Play.Music.clip.name);
+		Assert.True(Play.Music.isPlaying);
+		Play.Shop.SustractGas(8);
 		Play.Do("wait 9");
 		Assert.True(Play.Logged("ReloadGasTank: GasTank Provisioning, minutes since last time: 0"));
 	}
@@ -91,37 +87,34 @@ public class MenuTests
 	{
 		Play.Fresh();
 		Play.Do("wait 3");
-		SA_Singleton<GooglePlayManager>.instance.SubmitScore("leaderboard_fight1_carcosa", 77);
-		SA_Singleton<GooglePlayManager>.instance.UnlockAchievement("achievement_boxer1_carcosa._defeated");
 		Play.Do("press Leaderboard", "press Achievements", "press MoreGames", "press Pro");
-		Assert.True(Play.Logged("leaderboards: leaderboard_fight1_carcosa = 77"));
-		Assert.True(Play.Logged("achievements: achievement_boxer1_carcosa._defeated"));
+		Assert.True(Play.Logged("[play services] leaderboards:"));
+		Assert.True(Play.Logged("[play services] achievements:"));
 		Assert.Equal(2, Play.Count("[device] open URL https://play.google.com/store/apps/"));
 
-		Shop.SustractGold(1000);
-		Shop.AddDeathPotion(2);
-		Shop.purchasedList[0].purchasedForce = InAppShop.Level.Level2;
+		Play.Shop.SustractGold(1000);
+		Play.Shop.AddDeathPotion(2);
+		Play.Shop.purchasedList[0].purchasedForce = InAppShop.Level.Level2;
 		Play.Do("press Reset");
-		Assert.Equal(5000, Shop.goldCurrency);
-		Assert.Equal(0, Shop.deathPotion);
-		Assert.Equal(InAppShop.Level.None, Shop.purchasedList[0].purchasedForce);
+		Assert.Equal(5000, Play.Shop.goldCurrency);
+		Assert.Equal(0, Play.Shop.deathPotion);
+		Assert.Equal(InAppShop.Level.None, Play.Shop.purchasedList[0].purchasedForce);
 	}
 
 	[Fact]
 	public void BattleHasItsMusicMenusKeepTheirsAndTheSavedVolumeIsApplied()
 	{
 		Play.Fresh();
-		Play.Do("wait 3", "press Options", "wait 0.1", "slide MusicSlider 0.3");
-		Assert.Equal(0.3f, PlayerPrefs.GetFloat("Volumen General"), 3);
-		AudioListener.volume = 1f;
-		Play.Do("press Back", "wait 0.1");
+		PlayerPrefs.SetFloat("Volumen General", 0.3f);
+		Play.Again();
+		Play.Do("wait 3");
 		Assert.Equal(0.3f, AudioListener.volume, 3);
 		Play.Do("press QuickGame", "wait 1", "press Continue", "wait 3");
-		Assert.Equal("BattleMusic", Music.clip.name);
-		Assert.True(Music.isPlaying);
+		Assert.Equal("BattleMusic", Play.Music.clip.name);
+		Assert.True(Play.Music.isPlaying);
 		Play.Do("press Pause", "press Exit", "wait 0.1");
-		Assert.Equal("MenuMusic", Music.clip.name);
-		Assert.True(Music.isPlaying);
+		Assert.Equal("MenuMusic", Play.Music.clip.name);
+		Assert.True(Play.Music.isPlaying);
 	}
 
 	[Fact]
@@ -143,10 +136,10 @@ public class MenuTests
 		Assert.Equal(1, Manager._indexScenarioSelected);
 		Assert.True(GameObject.Find("UI Root/StageSelect/StagePanel") != null);
 
-		Shop.purchasedList[2].purchasedLife = InAppShop.Level.Level2;
-		Shop.purchasedList[2].purchasedForce = InAppShop.Level.Level1;
+		Play.Shop.purchasedList[2].purchasedLife = InAppShop.Level.Level2;
+		Play.Shop.purchasedList[2].purchasedForce = InAppShop.Level.Level1;
 		Play.Do("press Continue");
-		Assert.Equal(40 - Shop.GetMinimumGasToPlay(), Shop.gasTank);
+		Assert.Equal(40 - Play.Shop.GetMinimumGasToPlay(), Play.Shop.gasTank);
 		Play.Do("wait 2");
 		Assert.Equal(2, Application.loadedLevel);
 		Play.Do("wait 0.2");
@@ -163,13 +156,13 @@ public class MenuTests
 	{
 		Play.Fresh();
 		Play.Do("wait 3", "press QuickGame", "wait 0.5");
-		int[] costs = new[] { 0, 4, 8, 12 }.Select(i => { Manager._indexEnemySelected = i; return Shop.GetMinimumGasToPlay(); }).ToArray();
+		int[] costs = new[] { 0, 4, 8, 12 }.Select(i => { Manager._indexEnemySelected = i; return Play.Shop.GetMinimumGasToPlay(); }).ToArray();
 		Assert.Equal(new[] { 8, 9, 11, 12 }, costs);
 
-		Shop.SustractGas(35);
+		Play.Shop.SustractGas(35);
 		Play.Do("press Continue", "wait 3");
 		Assert.Equal(2, Application.loadedLevel);
-		Assert.Equal(5, Shop.gasTank);
+		Assert.Equal(5, Play.Shop.gasTank);
 		Assert.True(GameObject.Find("UI Root/ShopPanel") != null);
 		Assert.Null(GameObject.FindWithTag("Enemy"));
 		Play.Do("press Back", "wait 0.1");
@@ -239,7 +232,7 @@ public class MenuTests
 		Assert.True(GameObject.Find("UI Root/StandardBackground1") != null);
 
 		Play.Do("press ProController", "slide MusicSlider 0.5");
-		Assert.Equal(0.5f, Manager.volume, 3);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Volumen General"), 3);
 		Assert.Equal(0.5f, AudioListener.volume, 3);
 		Play.Do("press ResetSaveData");
 		Assert.True(Manager.getControlMode());

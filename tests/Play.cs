@@ -40,10 +40,20 @@ static class Play
 
 	public static GameObject Enemy { get { return GameObject.FindWithTag("Enemy"); } }
 
+	public static InAppShop Shop { get { return Singletone<InAppShop>.instance; } }
+
+	public static AudioSource Music { get { return GameObject.Find("GameManager").GetComponent<AudioSource>(); } }
+
 	/// <summary>From the splash to round 1 of a quick fight, the AI held still so that the test decides.</summary>
 	public static void ToRoundOne(int seed = 1, bool holdEnemy = true)
 	{
 		Fresh(seed);
+		StartRoundOne(holdEnemy);
+	}
+
+	/// <summary>From the splash to round 1 of a quick fight, on what was saved.</summary>
+	public static void StartRoundOne(bool holdEnemy = true)
+	{
 		Do("wait 3", "press QuickGame", "wait 1", "press Continue", "wait 6");
 		if (holdEnemy) Enemy.GetComponent<AiMecanimScript>().enabled = false;
 	}

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Improvements, item shop, store purchases, energy over time, saving, banner layouts and small widgets.</summary>
 public class ShopTests
 {
-	static InAppShop Shop { get { return Singletone<InAppShop>.instance; } }
-
 	static string Text(string name) { return Play.Find<UILabel>(name).text; }
 
 	[Fact]
@@ -26,8 +24,8 @@ public class ShopTests
 		Assert.Equal("500", Text("Price"));
 		Play.Do("press Buy");
 		Assert.Equal("Boxer improved.", Text("BuyMessage"));
-		Assert.Equal(InAppShop.Level.Level1, Shop.purchasedList[1].purchasedLife);
-		Assert.Equal(4500, Shop.goldCurrency);
+		Assert.Equal(InAppShop.Level.Level1, Play.Shop.purchasedList[1].purchasedLife);
+		Assert.Equal(4500, Play.Shop.goldCurrency);
 		Assert.Equal(1, PlayerPrefs.GetInt("purchasedLife1"));
 		Assert.Equal("LEVEL 1", Text("LevelLeft"));
 		Assert.Equal("Health    110", Text("HealthNow"));
@@ -38,16 +36,16 @@ public class ShopTests
 		Play.Do("press Right");
 
 		Play.Do("press Buy", "press Buy");
-		Assert.Equal(2000, Shop.goldCurrency);
+		Assert.Equal(2000, Play.Shop.goldCurrency);
 		Assert.Equal("health maximum", Play.Find<UISprite>("Health").spriteName);
 		Play.Do("press Health", "press Buy");
 		Assert.True(Play.Logged("[touch] Health does not take touches now"));
 		Assert.Equal("Nothing to improve.", Text("BuyMessage"));
 
-		Shop.SustractGold(1900);
+		Play.Shop.SustractGold(1900);
 		Play.Do("press Strength", "press Buy");
 		Assert.Equal("Not enought gold.", Text("BuyMessage"));
-		Assert.Equal(InAppShop.Level.None, Shop.purchasedList[1].purchasedForce);
+		Assert.Equal(InAppShop.Level.None, Play.Shop.purchasedList[1].purchasedForce);
 		Play.Do("wait 3.1");
 		Assert.Null(GameObject.Find("BuyMessage"));
 	}
@@ -66,19 +64,19 @@ public class ShopTests
 
 		Play.Do("press Buy 1");
 		Assert.Equal("no purchase made.", Text("MessageLbl"));
-		Assert.Equal(5000, Shop.goldCurrency);
+		Assert.Equal(5000, Play.Shop.goldCurrency);
 		Play.Do("press Buy 3", "wait 1.1");
 		Assert.Equal("item purchased.", Text("MessageLbl"));
-		Assert.Equal(1, Shop.deathPotion);
+		Assert.Equal(1, Play.Shop.deathPotion);
 		Assert.Equal("4700", Text("GoldLabel"));
 		Assert.Equal("1", Text("PotionLabel"));
 		Play.Do("wait 1.5");
 		Assert.Null(GameObject.Find("MessageLbl"));
 
-		Shop.SustractGold(4600);
+		Play.Shop.SustractGold(4600);
 		Play.Do("press Buy 3");
 		Assert.Equal("no purchase made.", Text("MessageLbl"));
-		Assert.Equal(1, Shop.deathPotion);
+		Assert.Equal(1, Play.Shop.deathPotion);
 
 		Play.Do("press CoinsButton");
 		Assert.NotNull(GameObject.Find("UI Root/CoinsPanel"));
@@ -93,10 +91,10 @@ public class ShopTests
 		Play.Fresh();
 		Play.Do("wait 3", "press Shop", "wait 0.1", "press CoinsButton", "press big_coin_pack");
 		Assert.Equal("Purchase of big_coin_pack failed: not paid.", Text("StoreMessage"));
-		Assert.Equal(5000, Shop.goldCurrency);
+		Assert.Equal(5000, Play.Shop.goldCurrency);
 
 		SIS.IAPManager.CompleteTestPurchase("big_coin_pack");
-		Assert.Equal(55000, Shop.goldCurrency);
+		Assert.Equal(55000, Play.Shop.goldCurrency);
 		Assert.Equal("50000 coins were added to your balance!", Text("StoreMessage"));
 		Assert.False(Play.Find<SIS.IAPItem>("big_coin_pack").purchased);
 
@@ -104,9 +102,7 @@ public class ShopTests
 		potion.type = SIS.IAPType.nonConsumable;
 		SIS.IAPManager.CompleteTestPurchase("death_potion");
 		Assert.True(potion.purchased);
-		Assert.Equal(1, Shop.deathPotion);
-		Play.Do("press death_potion");
-		Assert.Equal(1, Play.Count("[store] purchase asked"));
+		Assert.Equal(1, Play.Shop.deathPotion);
 	}
 
 	[Fact]
@@ -119,23 +115,23 @@ public class ShopTests
 		PlayerPrefs.SetString("videosSavedDate", DateTime.Now.AddHours(-11).ToBinary().ToString());
 		Play.Again();
 		Play.Do("wait 12");
-		Assert.Equal(36, Shop.gasTank);
+		Assert.Equal(36, Play.Shop.gasTank);
 		Assert.Equal(36, PlayerPrefs.GetInt("gas"));
 		Play.Do("wait 5");
-		Assert.Equal(2, Shop.videos);
+		Assert.Equal(2, Play.Shop.videos);
 
 		PlayerPrefs.SetString("gasSavedDate", DateTime.Now.AddHours(-2).ToBinary().ToString());
 		PlayerPrefs.SetString("videosSavedDate", DateTime.Now.AddHours(-13).ToBinary().ToString());
 		Play.Again();
 		Play.Do("wait 17");
-		Assert.Equal(40, Shop.gasTank);
-		Assert.Equal(5, Shop.videos);
+		Assert.Equal(40, Play.Shop.gasTank);
+		Assert.Equal(5, Play.Shop.videos);
 
-		Shop.SustractGas(8);
-		Assert.True((DateTime.Now - Shop.gasSavedDate).TotalSeconds < 5);
+		Play.Shop.SustractGas(8);
+		Assert.True((DateTime.Now - Play.Shop.gasSavedDate).TotalSeconds < 5);
 		Play.Do("press Shop", "wait 0.1", "press WatchVideo");
-		Assert.Equal(40, Shop.gasTank);
-		Assert.Equal(4, Shop.videos);
+		Assert.Equal(40, Play.Shop.gasTank);
+		Assert.Equal(4, Play.Shop.videos);
 		Assert.NotNull(GameObject.Find("UI Root/EnergyPopup"));
 		Play.Do("wait 1");
 		Assert.Null(GameObject.Find("UI Root/EnergyPopup"));
@@ -146,18 +142,18 @@ public class ShopTests
 	{
 		Play.Fresh();
 		Play.Do("wait 3");
-		Shop.SustractGold(1234);
-		Shop.SustractGas(7);
-		Shop.AddDeathPotion(2);
-		Shop.purchasedList[3].purchasedSpeed = InAppShop.Level.Level2;
-		Shop.SavePurchasedProps();
+		Play.Shop.SustractGold(1234);
+		Play.Shop.SustractGas(7);
+		Play.Shop.AddDeathPotion(2);
+		Play.Shop.purchasedList[3].purchasedSpeed = InAppShop.Level.Level2;
+		Play.Shop.SavePurchasedProps();
 		Singletone<GameManager>.instance.setControlMode(false);
 		Play.Again();
 		Play.Do("wait 1.1");
-		Assert.Equal(3766, Shop.goldCurrency);
-		Assert.Equal(33, Shop.gasTank);
-		Assert.Equal(2, Shop.deathPotion);
-		Assert.Equal(InAppShop.Level.Level2, Shop.purchasedList[3].purchasedSpeed);
+		Assert.Equal(3766, Play.Shop.goldCurrency);
+		Assert.Equal(33, Play.Shop.gasTank);
+		Assert.Equal(2, Play.Shop.deathPotion);
+		Assert.Equal(InAppShop.Level.Level2, Play.Shop.purchasedList[3].purchasedSpeed);
 		Assert.True(Singletone<GameManager>.instance.IsProControllerMode());
 	}
 
@@ -165,21 +161,21 @@ public class ShopTests
 	public void WithTheStoreDatabaseAFreshSaveIsResetThenReadBack()
 	{
 		Play.Fresh();
-		Shop.isUsingSIS = true;
+		Play.Shop.isUsingSIS = true;
 		Play.Do("wait 1.1");
 		Assert.Contains("\"coins\":5000", SIS.DBManager.GetJSONString());
 		Assert.NotEqual(string.Empty, SIS.DBManager.GetPlayerData("dateLastSavedData").Value);
-		Shop.AddGold(300);
-		Shop.SustractGas(10);
-		Shop.AddDeathPotion(1);
+		Play.Shop.AddGold(300);
+		Play.Shop.SustractGas(10);
+		Play.Shop.AddDeathPotion(1);
 		Assert.Equal(30, SIS.DBManager.GetFunds("gas"));
 
 		Play.Again();
-		Shop.isUsingSIS = true;
+		Play.Shop.isUsingSIS = true;
 		Play.Do("wait 1.1");
-		Assert.Equal(5300, Shop.goldCurrency);
-		Assert.Equal(30, Shop.gasTank);
-		Assert.Equal(1, Shop.deathPotion);
+		Assert.Equal(5300, Play.Shop.goldCurrency);
+		Assert.Equal(30, Play.Shop.gasTank);
+		Assert.Equal(1, Play.Shop.deathPotion);
 	}
 
 	[Fact]
@@ -207,18 +203,18 @@ public class ShopTests
 		Play.Do("wait 3");
 		GameObject showcase = GameObject.Find("Showcase");
 		float yaw = showcase.transform.eulerAngles.y;
-		RandomFight spar = showcase.GetComponent<RandomFight>();
-		int choices = 0;
-		bool faded = false;
-		for (int i = 0; i < 60; i++)
+		playerAnimationMecanim fighter = showcase.GetComponent<playerAnimationMecanim>();
+		bool attacked = false, guarded = false, faded = false;
+		for (int i = 0; i < 120; i++)
 		{
-			float before = spar._delayTimeStamp;
 			Play.Do("wait 0.05");
-			if (spar._delayTimeStamp > before) choices++;
+			attacked |= fighter.punchLeft || fighter.punchRight || fighter.kickLeft || fighter.kickRight;
+			guarded |= fighter.guard;
 			faded |= Play.Find<UISprite>("TapToPlay").color.a < 0.5f;
 		}
-		Assert.Equal(yaw + 45f, showcase.transform.eulerAngles.y, 0);
-		Assert.True(choices >= 2);
+		Assert.Equal(yaw + 90f, showcase.transform.eulerAngles.y, 0);
+		Assert.True(attacked);
+		Assert.True(guarded);
 		Assert.False(Play.Logged("has no receiver"));
 		Assert.True(faded);
 

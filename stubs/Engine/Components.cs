@@ -1,7 +1,7 @@
 // Stand-in for the game engine's built-in components and assets: audio, legacy animation, the
 // Animator (parameters, plus clip end events tied to bool parameters), CharacterController (moves
 // without colliders, never below the floor y = 0), cameras, colliders, particles, and the script
-// attributes. Nothing is drawn or heard: each keeps its state, which the host's "show" prints.
+// attributes. Nothing is drawn or heard; an audio source keeps its clip and whether it plays.
 using System;
 using System.Collections.Generic;
 
@@ -12,10 +12,7 @@ namespace UnityEngine
 		public AudioClip(string name) { objectName = name; }
 	}
 
-	public class Texture2D : Object
-	{
-		public Texture2D(string name) { objectName = name; }
-	}
+	public class Texture2D : Object { }
 
 	public class Material : Object
 	{
@@ -26,23 +23,19 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 
 		public void Play() { isPlaying = clip != null; }
 
 		public void Stop() { isPlaying = false; }
 
-		public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+		public void PlayOneShot(AudioClip oneShot) { }
 	}
 
 	public class AnimationState { }
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying;
-		public int timesPlayed;
-
-		public bool Play() { isPlaying = true; timesPlayed++; return true; }
+		public bool Play() { return true; }
 	}
 
 	public struct AnimatorStateInfo { }
@@ -120,9 +113,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public int emitted;
-
-		public void Emit(int count) { emitted += count; }
+		public void Emit(int count) { }
 	}
 
 	public class Camera : Behaviour

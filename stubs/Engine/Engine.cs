@@ -63,10 +63,10 @@ namespace UnityEngine
 		public static void RegisterScene(int buildIndex, Action builder) { scenes[buildIndex] = builder; }
 
 		/// <summary>Objects made inside this call are prefabs: out of the scene, copied by Instantiate.</summary>
-		public static GameObject MakePrefab(Func<GameObject> build)
+		public static void MakePrefab(Action build)
 		{
 			buildingPrefabs = true;
-			try { return build(); }
+			try { build(); }
 			finally { buildingPrefabs = false; }
 		}
 
@@ -79,7 +79,7 @@ namespace UnityEngine
 		internal static void RequestScene(int buildIndex) { pendingScene = buildIndex; }
 
 		/// <summary>A copy, so that callers may create or destroy objects while they go through it.</summary>
-		internal static List<GameObject> LiveObjects() { return new List<GameObject>(objects); }
+		public static List<GameObject> LiveObjects() { return new List<GameObject>(objects); }
 
 		internal static void Register(GameObject go)
 		{
@@ -176,7 +176,6 @@ namespace UnityEngine
 		internal static object ConvertArg(object value, Type target)
 		{
 			if (value == null || target.IsInstanceOfType(value)) return value;
-			if (target.IsEnum) return Enum.ToObject(target, value);
 			return Convert.ChangeType(value, target);
 		}
 
@@ -216,8 +215,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner };
-			co.routines.Push(routine);
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -230,24 +228,12 @@ namespace UnityEngine
 
 		private static void Advance(Coroutine co)
 		{
-			while (co.routines.Count > 0)
-			{
-				IEnumerator top = co.routines.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { LogException(e); more = false; co.routines.Clear(); }
-				if (!more)
-				{
-					if (co.routines.Count > 0) co.routines.Pop();
-					continue;
-				}
-				object current = top.Current;
-				if (current is WaitForSeconds wait) { co.resumeAt = Time.time + wait.seconds; co.resumeFrame = frameCount + 1; return; }
-				if (current is IEnumerator nested) { co.routines.Push(nested); continue; }
-				co.resumeAt = 0; co.resumeFrame = frameCount + 1;
-				return;
-			}
-			coroutines.Remove(co);
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { LogException(e); more = false; }
+			if (!more) { coroutines.Remove(co); return; }
+			co.resumeAt = co.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
+			co.resumeFrame = frameCount + 1;
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
@@ -257,7 +243,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+			invokes.RemoveAll(i => i.owner == owner && i.method == method);
 		}
 
 		// ---------------------------------------------------------------- frames
@@ -484,8 +470,6 @@ namespace UnityEngine
 		{
 			return LiveObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
 		}
-
-		public static List<GameObject> AllObjects() { return LiveObjects(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -55,7 +55,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.LiveObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type == typeof(GameObject)) return go;
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) return c;
 			}
@@ -72,8 +71,6 @@ namespace UnityEngine
 		private readonly Transform myTransform;
 
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -187,13 +184,9 @@ namespace UnityEngine
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
-		public Animation animation { get { return GetComponent<Animation>(); } }
-
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 
@@ -227,7 +220,7 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float resumeAt;
 		internal int resumeFrame;
 	}
@@ -258,7 +251,5 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 	}
 }
