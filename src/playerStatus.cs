@@ -14,7 +14,6 @@ public class playerStatus : MonoBehaviour
 	public float stamina = 100;
 	public int staminaRecuperationFactor = 5;
 	private bool isDead = false;
-	private bool waitingPotion = false;
 
 	// Set every frame by playerAnimationMecanim from the guard button
 	public bool isCovered = false;
@@ -43,11 +42,11 @@ public class playerStatus : MonoBehaviour
 		}
 	}
 
-	// The game stays paused until the death potion panel is answered, even when the enemy's bullet time
-	// sets the time scale again after the killing blow
+	// Out of life but not knocked out: the death potion panel waits for an answer, and the game stays
+	// paused even when the enemy's bullet time sets the time scale again after the killing blow
 	void LateUpdate()
 	{
-		if(waitingPotion)
+		if(life <= 0 && !isDead)
 		{
 			Time.timeScale = 0f;
 		}
@@ -97,7 +96,6 @@ public class playerStatus : MonoBehaviour
 		{
 			life = 0;
 			Time.timeScale = 0f;
-			waitingPotion = true;
 			Singletone<LevelManager>.instance.panelDeathPotion.SetActive(true);
 		}
 	}
@@ -105,14 +103,12 @@ public class playerStatus : MonoBehaviour
 	// Death potion used: the fight goes on with full life
 	public void SetPlayerRegenerate()
 	{
-		waitingPotion = false;
 		life = maxLife;
 	}
 
 	// Death potion refused: knock out
 	public void SetPlayerDeath()
 	{
-		waitingPotion = false;
 		gameObject.SendMessage("Dead", true);
 		Singletone<LevelManager>.instance.KO("player");
 	}
