@@ -40,6 +40,7 @@ namespace Host
 			gm.Add<GameManager>(g =>
 			{
 				g._withCubeMap = true;
+				g._numRings = prefabs.rings.Length;
 				g.menuMusic = Clip("MenuMusic");
 				g.battleMusic = Clip("BattleMusic");
 				g._mechasNames = Prefabs.FighterNames.ToArray();

@@ -281,6 +281,8 @@ public class AiAnimationMecanim : MonoBehaviour
 	{
 		if(isCovered == true)
 		{
+			// The guard's pending reset is dropped with it, so it cannot end a later guard.
+			CancelInvoke("SetAllToFalse");
 			guard = false;
 			isCovered = false;
 		}

@@ -541,7 +541,8 @@ public class AiMecanimScript : MonoBehaviour
 			LoseStamina(amount * 5);
 			
 			// Increase successful hits
-			levelManagerScript.AddSuccessfulHit("player");
+			if(levelManagerScript != null)
+				levelManagerScript.AddSuccessfulHit("player");
 		}
 		
 		life -= damage;
@@ -560,7 +561,7 @@ public class AiMecanimScript : MonoBehaviour
 	{
 		this.isDead = dead;
 		
-		if(dead)
+		if(dead && levelManagerScript != null)
 		{
 			levelManagerScript.KO("enemy");
 		}

@@ -73,7 +73,7 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
     {
         // Eases toward the target each frame instead of jumping, and the rate scales with frame
         // time.
-        _transform.position = Vector3.Lerp(_transform.position, _moveToPosition, 5f * Time.deltaTime);
+        _transform.position = Vector3.Lerp(_transform.position, _moveToPosition, _speedTransition * Time.deltaTime);
     }
 
     IEnumerator changeSkyBox()
@@ -157,6 +157,7 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
                 skinRing.SetActive(true);
                 _scenarios[0].GetComponent<RingSkybox>().changeSkyBoxMaterial();
                 _enemySelected = _enemies[_indexEnemySelected];
+                _indexSkinSelected = 0;
                 _moveToPosition = _skins[0].transform.position + _fixedPositionSkin;
                 _transform.rotation = Quaternion.Euler(_fixedRotationSkin);
                 _topText.text = textTitle(_currentScene);
@@ -170,9 +171,9 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
                 _skinSelected.transform.parent = null;
                 GameObject _scenario = _scenarios[_indexEnemySelected];
                 _scenario.transform.parent = null;
-                // Needs an object tagged CubeMap, which only exists if getWithCubeMap was true at
-                // start.
-                GameObject.FindWithTag("CubeMap").transform.parent = _scenario.transform;
+                // An object tagged CubeMap only exists if getWithCubeMap was true at start.
+                GameObject cubeMap = GameObject.FindWithTag("CubeMap");
+                if (cubeMap != null) cubeMap.transform.parent = _scenario.transform;
 
                 DontDestroyOnLoad(_enemySelected);
                 DontDestroyOnLoad(_skinSelected);

@@ -113,9 +113,9 @@ public class CharacterSelect : MonoBehaviour
 		
 		if(Singletone<GameManager>.instance.getModeGame()) // SI QUICK MATCH
 		{
-			// The exclusive upper bound with the extra -1 leaves out the last unlocked skin; with
-			// one skin unlocked this is Range(0,0), which returns 0.
-			p1HoverIndex = UnityEngine.Random.Range(0, Singletone<GameManager>.instance.getUnlocksSkins()-1);
+			// The upper bound of the int Range is exclusive, so a random skin comes only from the
+			// unlocked ones.
+			p1HoverIndex = UnityEngine.Random.Range(0, Singletone<GameManager>.instance.getUnlocksSkins());
 		}
 		else
 		{

@@ -231,9 +231,8 @@ public class GameManager : Singletone<GameManager>
 		{
 			_unlocksEnemies++;
 			_unlocksRings++;
-			// Wraps back to 0 on reaching _numRings; with 7 rings, a count of 6 becomes 7 and then
-			// 0.
-			_unlocksRings %= _numRings;
+			// Stops at _numRings once every ring is unlocked.
+			_unlocksRings = Mathf.Min(_unlocksRings, _numRings);
 			_unlocksSkins++;
 			// One-shot flag, cleared by the first getUnlockEnemy call that reads it.
 			_unlockNewEnemy = true;

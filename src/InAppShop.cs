@@ -189,6 +189,7 @@ public class InAppShop : Singletone<InAppShop>
         SIS.DBManager.SetFunds("coins", goldCurrency);
         SIS.DBManager.SetFunds("gas", gasTank);
         SIS.DBManager.SetFunds("videos", videos);
+        SaveGoldOfflineValue();
 
         SaveGasDate();
         SaveVideosDate();
@@ -221,11 +222,11 @@ public class InAppShop : Singletone<InAppShop>
 	
 	public void SustractGold(int _goldCoins)
 	{
+        // Gold never goes below zero, and the plugin receives only the gold actually taken.
+        _goldCoins = Mathf.Min(_goldCoins, goldCurrency);
         //decrease gold
         this.goldCurrency -= _goldCoins;
 
-        // Gold never goes below zero. The plugin still receives the full negative delta, so its
-        // balance can differ from goldCurrency.
         this.goldCurrency = Mathf.Clamp(goldCurrency, 0, int.MaxValue);
 		
 		SaveGoldValues(-_goldCoins);
@@ -244,9 +245,10 @@ public class InAppShop : Singletone<InAppShop>
     public void SustractGas(int _gas)
     {
         // Only an empty tank blocks subtraction. A cost larger than the remaining gas still runs
-        // and clamps the tank to 0.
+        // and empties the tank; the plugin receives only the gas actually taken.
         if (this.gasTank > 0)
         {
+            _gas = Mathf.Min(_gas, gasTank);
             //decrease Gas
             this.gasTank -= _gas;
             this.gasTank = Mathf.Clamp(gasTank, 0, MAXIMUM_GAS_TANK);

@@ -171,6 +171,8 @@ public class LevelManager : Singletone<LevelManager>
 		playerTotalHits = 0;
 		enemySuccessfulHits = 0;
 		enemyTotalHits = 0;
+		playerEffectivity = 0;
+		enemyEffectivity = 0;
 		winner = string.Empty;
 		isKnockOut = false;
 		StartCoroutine(StartNewRound());
@@ -339,7 +341,7 @@ public class LevelManager : Singletone<LevelManager>
 		if (playerTotalHits > 0)
 		{
 			// Integer percentage, rounded down: 7 hits out of 9 gives 77. When there were no
-			// attempts, the value left from the last fight stays.
+			// attempts, it stays at the 0 that Start set.
 			playerEffectivity = playerSuccessfulHits * 100 / playerTotalHits;
 		}
 		if (enemyTotalHits > 0)
@@ -626,13 +628,12 @@ public class LevelManager : Singletone<LevelManager>
         {
             gameObject = GameObject.FindWithTag("Finish");
         }
-        // Returns without writing when no lookup was made, which covers an assigned label as well
-        // as a missing one.
-        if (gameObject == null)
+        // Returns without writing only when there is no label at all.
+        if (gameObject == null && _debugLabel == null)
         {
             return;
         }
-        _debugLabel = gameObject.GetComponent<UILabel>();
+        if (gameObject != null) _debugLabel = gameObject.GetComponent<UILabel>();
         if (!add)
         {
             _debugLabel.text = text;

@@ -60,7 +60,7 @@ public class SelectionManager : MonoBehaviour , IManager
 	public void pressedContinue ()
 	{		           
 		
-		if (!_canPressContinue) return;
+		if (!_canPressContinue || IsInvoking("LoadBattleLevel")) return;
 		// Fuel is charged before any objects are spawned; with too little fuel the shop opens and
 		// nothing else changes.
 		int cost = Singletone<InAppShop>.instance.GetMinimumGasToPlay();

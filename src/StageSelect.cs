@@ -32,7 +32,7 @@ public class StageSelect : MonoBehaviour {
 
         if (Singletone<GameManager>.instance.getModeGame())
         {
-            pHoverIndex = Random.Range(0, Singletone<GameManager>.instance.getUnlocksRings() - 1);
+            pHoverIndex = Random.Range(0, Singletone<GameManager>.instance.getUnlocksRings());
         }
         else
         {

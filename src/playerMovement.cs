@@ -96,7 +96,7 @@ public class playerMovement : MonoBehaviour {
 			{
 				// It must exits into scene, drag n' drop
 				myInputManager =  GameObject.Find ("InputManager").GetComponent<InputMngr> ();
-			}else{
+			}else if(enemy){
 				
 				float dist = Vector3.Distance(transform.position, enemy.transform.position );
 
@@ -110,10 +110,9 @@ public class playerMovement : MonoBehaviour {
 						return;
 					}
 					
-					// With += the velocity accumulates over the lunge, starting from the last
-					// joystick velocity. For example, impulseTime 0.4 at 0.1s elapsed evaluates
-					// the curve at 0.25.
-					moveDirection +=  transform.forward * (impulseSpeed * impulseCurve.Evaluate(impulseTimeInternal/impulseTime));
+					// The lunge speed follows the curve over the lunge's time. For example,
+					// impulseTime 0.4 at 0.1s elapsed evaluates the curve at 0.25.
+					moveDirection =  transform.forward * (impulseSpeed * impulseCurve.Evaluate(impulseTimeInternal/impulseTime));
 					impulseTimeInternal += Time.deltaTime;
 					
 					if(impulseTimeInternal > impulseTime)

@@ -11,7 +11,7 @@ public class FightTests
 	static void Tap(string button) { Play.Do("touch " + button, "wait 0.05", "release " + button); }
 
 	[Fact]
-	public void HitOnThePlayerCostsAFifthWhenCoveredAndAllWhenNot()
+	public void HitOnThePlayerCostsAFifthWhenCoveredAndAllWhenNotAndPushesItBack()
 	{
 		Play.ToRoundOne();
 		Play.Do("touch Guard", "wait 0.1");
@@ -27,6 +27,14 @@ public class FightTests
 		float stamina = Status.stamina;
 		Play.Do("wait 1");
 		Assert.Equal(stamina + 5f, Status.stamina, 1);
+
+		// As the enemy pushes the player back on a hit: 5 units a second, ramping up over 0.1 s.
+		Play.PlaceEnemy(3f);
+		Play.Player.SendMessage("SetImpulseSpeed", -5);
+		Play.Player.SendMessage("SetImpulseTime", 0.1f);
+		Play.Player.SendMessage("Impulse", 0.1f);
+		Play.Do("wait 0.5");
+		Assert.InRange(Play.Player.transform.position.magnitude, 0.2f, 0.35f);
 	}
 
 	[Fact]
@@ -37,7 +45,7 @@ public class FightTests
 		Ai.comboPercent = 100;
 		Play.PlaceEnemy(1f);
 		Ai.enabled = true;
-		Play.Do("wait 3");
+		Play.Do("wait 5");
 		Assert.Equal(0f, Status.getLife());
 		string clock = Play.Find<UILabel>("Time").text;
 		Play.Do("wait 3");
@@ -139,6 +147,8 @@ public class FightTests
 	public void AKnockOutWinInTheChampionshipPaysAndUnlocksTheNextBoss()
 	{
 		Play.Fresh();
+		PlayerPrefs.SetInt("unlocksRings", 6);
+		Play.Again();
 		Play.Do("wait 3", "press Championship", "wait 1", "press Continue", "wait 6");
 		Assert.Equal(4, Singletone<GameManager>.instance._indexEnemySelected);
 		Ai.enabled = false;
@@ -149,6 +159,7 @@ public class FightTests
 		Assert.Equal("PlayerKO", LevelManager.winner);
 		Assert.Equal(5000 + 200, Play.Shop.goldCurrency);
 		Assert.Equal(6, PlayerPrefs.GetInt("unlocksEnemies"));
+		Assert.Equal(6, PlayerPrefs.GetInt("unlocksRings"));
 
 		Play.Do("wait 3.5");
 		Assert.Equal("you win", Play.Find<UILabel>("ResultLabel").text);

@@ -138,12 +138,13 @@ public class MenuTests
 
 		Play.Shop.purchasedList[2].purchasedLife = InAppShop.Level.Level2;
 		Play.Shop.purchasedList[2].purchasedForce = InAppShop.Level.Level1;
-		Play.Do("press Continue");
+		Play.Do("press Continue", "press Continue");
 		Assert.Equal(40 - Play.Shop.GetMinimumGasToPlay(), Play.Shop.gasTank);
 		Play.Do("wait 2");
 		Assert.Equal(2, Application.loadedLevel);
 		Play.Do("wait 0.2");
 		Assert.Equal(5, Application.loadedLevel);
+		Assert.False(Play.Logged("Exception"));
 		Assert.StartsWith("PlayerMecha03", Play.Player.name);
 		Assert.StartsWith("EnemyMecha" + (opponent + 1).ToString("00"), Play.Enemy.name);
 		Assert.StartsWith("Ring2", GameObject.FindWithTag("Scenario").name);
@@ -204,16 +205,23 @@ public class MenuTests
 		Assert.Equal("Sky2", Camera.main.GetComponent<Skybox>().material.name);
 		Play.Do("press Continue");
 		Assert.Equal("Select Skin    ( 1 de 7 )\n", title.text);
-		Play.Do("press Back");
+		Play.Do("press Right", "press Back");
 		Assert.StartsWith("Select Boss    ( 2 de 7 )", title.text);
-		Play.Do("press Continue", "press Continue", "wait 2.2");
+		Play.Do("press Continue");
+		Assert.Equal("Select Skin    ( 1 de 7 )\n", title.text);
+		Play.Do("press Continue", "wait 2.2");
 		Assert.Equal(5, Application.loadedLevel);
 		Assert.Equal("EnemyMecha02Mary Mares", Play.Enemy.name);
 		Assert.Equal("PlayerMecha01Carcosa", Play.Player.name);
 		Assert.Equal("Ring2", GameObject.FindWithTag("Scenario").name);
 
-		Play.Do("press Pause", "press Exit", "wait 0.1", "scene 3", "wait 0.1", "press Back", "wait 0.1");
+		Play.Do("wait 1", "press Pause", "press Exit", "wait 0.1", "scene 3", "wait 0.1", "press Back", "wait 0.1");
 		Assert.Equal(1, Application.loadedLevel);
+
+		Manager._withCubeMap = false;
+		Play.Do("scene 3", "wait 0.1", "press Continue", "press Continue", "wait 2.2");
+		Assert.Equal(5, Application.loadedLevel);
+		Assert.Null(GameObject.FindWithTag("CubeMap"));
 	}
 
 	[Fact]

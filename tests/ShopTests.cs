@@ -166,7 +166,9 @@ public class ShopTests
 		Assert.Contains("\"coins\":5000", SIS.DBManager.GetJSONString());
 		Assert.NotEqual(string.Empty, SIS.DBManager.GetPlayerData("dateLastSavedData").Value);
 		Play.Shop.AddGold(300);
-		Play.Shop.SustractGas(10);
+		Play.Shop.SustractGas(35);
+		Play.Shop.SustractGas(8);
+		Play.Shop.AddGas(30);
 		Play.Shop.AddDeathPotion(1);
 		Assert.Equal(30, SIS.DBManager.GetFunds("gas"));
 

@@ -246,6 +246,11 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == owner && i.method == method);
 		}
 
+		internal static bool IsInvoking(MonoBehaviour owner, string method)
+		{
+			return invokes.Any(i => i.owner == owner && i.method == method);
+		}
+
 		// ---------------------------------------------------------------- frames
 
 		public static void Step()

@@ -251,5 +251,7 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 }
