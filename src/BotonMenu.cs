@@ -61,9 +61,9 @@ public class BotonMenu : MonoBehaviour
 				break;
 		}
 		
-		// Scene 6 is the result screen; only its Continue button requests the video ad, and the
-		// result screen never shows the interstitial on release.
-		if(Application.loadedLevel == 6 && _boton == Botones.eContinue){//result
+		// Only the result screen's Continue button requests the video ad, and the result screen
+		// never shows the interstitial on release.
+		if(Application.loadedLevel == (int)GameManager.Escenas.Results && _boton == Botones.eContinue){
 				
 				Singletone<AdManager>.instance.mostrar_video(false);
 		}
@@ -76,7 +76,7 @@ public class BotonMenu : MonoBehaviour
 		if(isDown)
 			return;
 
-		if(Application.loadedLevel != 6){//result
+		if(Application.loadedLevel != (int)GameManager.Escenas.Results){
 			Singletone<AdManager>.instance.mostrar_interstitial();
 		}
 		

@@ -78,7 +78,7 @@ public class BotonPopUp : MonoBehaviour
 			break;
 			
 		case BotonesMenuPause.eRetry:
-			Application.LoadLevel(5);
+			Application.LoadLevel((int)GameManager.Escenas.Battle);
 			break;
 			
 		case BotonesMenuPause.eExit:
@@ -86,7 +86,7 @@ public class BotonPopUp : MonoBehaviour
 			// Only the LevelManager component is destroyed; its GameObject stays until the scene
 			// load.
 			Destroy(_levelManager);
-			Application.LoadLevel(1);
+			Application.LoadLevel((int)GameManager.Escenas.MainMenu);
 			break;
 		
 		case BotonesMenuPause.Combos:

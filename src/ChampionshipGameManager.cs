@@ -180,7 +180,7 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
                 DontDestroyOnLoad(_scenario);
 
                 FadeIn.Play();
-                // Waits 2.1 s so the fade animation can play before level 5 loads.
+                // Waits 2.1 s so the fade animation can play before the battle loads.
                 Invoke("LoadBattleLevel", 2.1f);
 
                 break;
@@ -189,18 +189,18 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
 
     private void LoadBattleLevel()
     {
-        Application.LoadLevel(5);
+        Application.LoadLevel((int)GameManager.Escenas.Battle);
     }
 
     public void pressedBack()
     {
-        // Stepping back from eEnemy reaches eBack and leaves to level 1.
+        // Stepping back from eEnemy reaches eBack and leaves to the main menu.
         _currentScene--;
 
         switch (_currentScene)
         {
             case Scene.eBack:
-                Application.LoadLevel(1);
+                Application.LoadLevel((int)GameManager.Escenas.MainMenu);
                 break;
             case Scene.eEnemy:
                 skinRing.SetActive(false);

@@ -36,7 +36,6 @@ public class InAppManager : MonoBehaviour, IManager
 	public void pressedBack()
 	{
 		ShowLoadingMsg();
-		// Scene index 1 is the main menu in the Escenas order.
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)GameManager.Escenas.MainMenu);
 	}
 }

@@ -463,8 +463,7 @@ public class LevelManager : Singletone<LevelManager>
 		yield return new WaitForSeconds(3f);
 		endgameCameraPosition = Camera.main.transform.position;
 		endgameCameraRotation = Camera.main.transform.rotation;
-		// Scene index 6 is Results in the Escenas order.
-		Application.LoadLevel(6);
+		Application.LoadLevel((int)GameManager.Escenas.Results);
 	}
 
 	public void QuitGame()

@@ -162,11 +162,11 @@ public class ResultManager : MonoBehaviour , IManager
 		
 		_ring.SetActive(true);
 
-		// The new enemy and ring must outlive the scene load, or level 5 would start without them.
+		// The new enemy and ring must outlive the scene load, or the battle would start without them.
 		DontDestroyOnLoad(_enemy);
 		DontDestroyOnLoad(_ring);
 			
-		Application.LoadLevel(5);
+		Application.LoadLevel((int)GameManager.Escenas.Battle);
 		
 	}
 
@@ -187,7 +187,7 @@ public class ResultManager : MonoBehaviour , IManager
 		
 		Destroy (Singletone<LevelManager>.instance.gameObject);
 		
-		Application.LoadLevel(5);
+		Application.LoadLevel((int)GameManager.Escenas.Battle);
 	}
 
 	public void pressedBack ()
@@ -199,7 +199,7 @@ public class ResultManager : MonoBehaviour , IManager
 		Destroy (Singletone<LevelManager>.instance.getEnemy());
 		Destroy (Singletone<LevelManager>.instance.gameObject);
 		
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)GameManager.Escenas.MainMenu);
 	}
 	
 	private void SubmitScoreGooglePlayAndroid(int _score){

@@ -141,19 +141,19 @@ public class SelectionManager : MonoBehaviour , IManager
 		
 		FadeIn.gameObject.SetActive(true);
 		FadeIn.Play();     
-		// The 2.1 second delay lets the fade animation play before level 5 loads.
+		// The 2.1 second delay lets the fade animation play before the battle loads.
 		Invoke("LoadBattleLevel", 2.1f);
 				
 	}
    
     private void LoadBattleLevel()
     {
-        Application.LoadLevel(5);
+        Application.LoadLevel((int)GameManager.Escenas.Battle);
     }
 
 	public void pressedBack ()
 	{
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)GameManager.Escenas.MainMenu);
 	}
 	
 	/// <summary>
