@@ -29,7 +29,7 @@ public class BotonBuy : MonoBehaviour {
 			
 			if ((Singletone<InAppShop>.instance.GoldBuyUnits[itemChosen].itemBuyType == InAppShop.ItemType.Gas)
 				&&
-				(Singletone<InAppShop>.instance.gasTank + Singletone<InAppShop>.instance.GoldBuyUnits[itemChosen].cantidad > 40)
+				(Singletone<InAppShop>.instance.gasTank + Singletone<InAppShop>.instance.GoldBuyUnits[itemChosen].cantidad > InAppShop.MAXIMUM_GAS_TANK)
 				){
 				hasPurchaseMade = false;
 			}

@@ -62,7 +62,7 @@ public class InAppShop : Singletone<InAppShop>
     [HideInInspector]
     public DateTime dateLastSavedData;          // Fecha hora y minutos de la última vez que se jugo por última vez
     public int      gasTank          = InAppShop.MAXIMUM_GAS_TANK; // Oxigeno/Estamina/Energia que tiene el robot para realizar acciones de ataque
-    public int      videos           = 5;            // Número de videos que tiene el insgnia para pedir el gasolina
+    public int      videos           = InAppShop.MAXIMUM_VIDEOS; // Número de videos que tiene el insgnia para pedir el gasolina
     public int      gasRechargeTime  = 5;            // Tiempo en minutos para recargar cada unidad de gasolina
     public int      videosRechargeTime = 720;        // 12 horas para recargar x videos que se pueden ver
     private bool    isGasTankFull    = true;
@@ -148,7 +148,7 @@ public class InAppShop : Singletone<InAppShop>
         goldCurrency = 5000;
         goldAmountOffLine = 5000;
         gasTank = InAppShop.MAXIMUM_GAS_TANK;
-        videos = 5;
+        videos = InAppShop.MAXIMUM_VIDEOS;
         healthPotion = 0;
         staminaPotion = 0;
         deathPotion = 0;
@@ -366,9 +366,7 @@ public class InAppShop : Singletone<InAppShop>
 
     public void ReloadVideosTank()
     {
-        // The full check uses the literal 5 rather than MAXIMUM_VIDEOS. The two must stay equal
-        // for this test to match the clamp in AddVideos.
-        bool isVideosTankFull = (videos == 5) ? true : false;
+        bool isVideosTankFull = (videos == MAXIMUM_VIDEOS) ? true : false;
 
         if (!isVideosTankFull)
         {
@@ -381,7 +379,7 @@ public class InAppShop : Singletone<InAppShop>
             int minutesSinceLastTime = Mathf.FloorToInt((float)(int)dateDiff.TotalMinutes);
             // Videos refill all at once: a full 5 only after videosRechargeTime minutes (720 = 12
             // hours), otherwise nothing.
-            int reloadUnitsVideosTank = (minutesSinceLastTime >= videosRechargeTime) ? 5 : 0; 
+            int reloadUnitsVideosTank = (minutesSinceLastTime >= videosRechargeTime) ? MAXIMUM_VIDEOS : 0; 
 
             Debug.Log("ReloadVideosTank: videos provisioning, minutes since last time: " + minutesSinceLastTime + " Reload Units: " + reloadUnitsVideosTank);
 
@@ -521,7 +519,7 @@ public class InAppShop : Singletone<InAppShop>
             goldAmountOffLine = PlayerPrefs.GetInt("goldoffline", 5000);
             gasTank = PlayerPrefs.GetInt("gas", InAppShop.MAXIMUM_GAS_TANK);
             gasTank = Mathf.Clamp(gasTank, 0, MAXIMUM_GAS_TANK);
-            videos = PlayerPrefs.GetInt("videos", 5);
+            videos = PlayerPrefs.GetInt("videos", InAppShop.MAXIMUM_VIDEOS);
             videos = Mathf.Clamp(videos, 0, MAXIMUM_VIDEOS);
 
             healthPotion = PlayerPrefs.GetInt("health_potion", 0);

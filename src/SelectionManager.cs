@@ -107,7 +107,7 @@ public class SelectionManager : MonoBehaviour , IManager
 		
 		// Upgrade levels start at 1; level 0 means none bought, so level n reads entry n-1 of the
 		// improvement table.
-		if((int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedForce != 0)
+		if(Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedForce != InAppShop.Level.None)
 		{
 		   float damageInc = Singletone<InAppShop>.instance.ImprovementForce[(int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedForce-1].value;
 		   Debug.Log("SelectionManager: Upgrading Force Level: " + Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedForce + " Amount: " + damageInc);
@@ -118,21 +118,21 @@ public class SelectionManager : MonoBehaviour , IManager
 		   _skinSelected.GetComponent<playerCombat>().damageCombo1 *= damageInc;				
 		}
 
-		if((int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedLife != 0)
+		if(Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedLife != InAppShop.Level.None)
 		{
 		   float healthInc = Singletone<InAppShop>.instance.ImprovementHealth[(int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedLife-1].value;
 		   Debug.Log("SelectionManager: Upgrading HP Level: " + Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedLife + " Amount: " + healthInc);
 		   _skinSelected.GetComponent<playerStatus>().life *= healthInc;				
 		}
 
-		if((int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedSpeed != 0)
+		if(Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedSpeed != InAppShop.Level.None)
 		{
 		   float speedInc = Singletone<InAppShop>.instance.ImprovementSpeed[(int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedSpeed-1].value;
 		   Debug.Log("SelectionManager: Upgrading Speed Level: " + Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedSpeed + " Amount: " + speedInc);
 		   _skinSelected.GetComponent<playerMovement>().movSpeed *= speedInc;				
 		}
 
-		if((int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedStamina != 0)
+		if(Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedStamina != InAppShop.Level.None)
 		{
 		   float staminaInc = Singletone<InAppShop>.instance.ImprovementStamina[(int)Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedStamina-1].value;
 		   Debug.Log("SelectionManager: Upgrading Stamina Level: " + Singletone<InAppShop>.instance.purchasedList[Singletone<GameManager>.instance._indexSkinSelected].purchasedStamina + " Amount: " + staminaInc);

@@ -57,7 +57,7 @@ public class UIFillImprovement : MonoBehaviour {
 			int forceLevel = (int)Singletone<InAppShop>.instance.purchasedList[mechaSelected].purchasedForce;
 			levelLeft.text = "LEVEL " + forceLevel.ToString();
 			levelRight.text = "LEVEL " + (forceLevel + 1).ToString();
-			if (forceLevel < 3){
+			if (forceLevel < InAppShop.MAXIMUM_IMPROVEMENTS){
 				goldPrice.text = Singletone<InAppShop>.instance.ImprovementForce[forceLevel].price.ToString();
 			}
 			
@@ -72,7 +72,7 @@ public class UIFillImprovement : MonoBehaviour {
 			int hpLevel = (int)Singletone<InAppShop>.instance.purchasedList[mechaSelected].purchasedLife;
 			levelLeft.text = "LEVEL " + hpLevel.ToString();
 			levelRight.text = "LEVEL " + (hpLevel + 1).ToString();
-			if (hpLevel < 3){
+			if (hpLevel < InAppShop.MAXIMUM_IMPROVEMENTS){
 				goldPrice.text = Singletone<InAppShop>.instance.ImprovementHealth[hpLevel].price.ToString();
 			}
 			break;
@@ -86,7 +86,7 @@ public class UIFillImprovement : MonoBehaviour {
 			int speedLevel = (int)Singletone<InAppShop>.instance.purchasedList[mechaSelected].purchasedSpeed;
 			levelLeft.text = "LEVEL " + speedLevel.ToString();
 			levelRight.text = "LEVEL " + (speedLevel + 1).ToString();
-			if (speedLevel < 3){
+			if (speedLevel < InAppShop.MAXIMUM_IMPROVEMENTS){
 				goldPrice.text = Singletone<InAppShop>.instance.ImprovementSpeed[speedLevel].price.ToString();
 			}
 			break;
@@ -100,7 +100,7 @@ public class UIFillImprovement : MonoBehaviour {
 			int staminaLevel = (int)Singletone<InAppShop>.instance.purchasedList[mechaSelected].purchasedStamina;
 			levelLeft.text = "LEVEL " + staminaLevel.ToString();
 			levelRight.text = "LEVEL " + (staminaLevel + 1).ToString();
-			if (staminaLevel < 3){
+			if (staminaLevel < InAppShop.MAXIMUM_IMPROVEMENTS){
 				goldPrice.text = Singletone<InAppShop>.instance.ImprovementStamina[staminaLevel].price.ToString();
 			}
 			break;

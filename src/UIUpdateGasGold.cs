@@ -13,7 +13,7 @@ public class UIUpdateGasGold : MonoBehaviour {
 	}
 
 	void TimedUpdateLabel(){
-		currentLbl.text = isGold ? Singletone<InAppShop>.instance.goldCurrency.ToString() : Singletone<InAppShop>.instance.gasTank.ToString() + " / " + 40;
+		currentLbl.text = isGold ? Singletone<InAppShop>.instance.goldCurrency.ToString() : Singletone<InAppShop>.instance.gasTank.ToString() + " / " + InAppShop.MAXIMUM_GAS_TANK;
 	}
 	
 }

@@ -94,37 +94,37 @@ namespace SIS
 					// If the tank is already at 40 or more, the purchase still succeeds but
 					// nothing is added and no message is shown. The check uses the level before
 					// adding, so at 39 a 20-cell pack is still passed to AddGas.
-					if(Singletone<InAppShop>.instance.gasTank < 40){
+					if(Singletone<InAppShop>.instance.gasTank < InAppShop.MAXIMUM_GAS_TANK){
 						Singletone<InAppShop>.instance.UpdateSISGold(DBManager.GetFunds("coins"));
 						Singletone<InAppShop>.instance.AddGas(1);
 						ShowMessage("1 energy cell were added to your inventory!");
 					};
 					break;
 				case "tiny_energy_pack":
-					if(Singletone<InAppShop>.instance.gasTank < 40){
+					if(Singletone<InAppShop>.instance.gasTank < InAppShop.MAXIMUM_GAS_TANK){
 						Singletone<InAppShop>.instance.UpdateSISGold(DBManager.GetFunds("coins"));
 						Singletone<InAppShop>.instance.AddGas(5);
 						ShowMessage("5 energy cell were added to your inventory!");
 					};
 					break;
 				case "medium_energy_pack":
-					if(Singletone<InAppShop>.instance.gasTank < 40){
+					if(Singletone<InAppShop>.instance.gasTank < InAppShop.MAXIMUM_GAS_TANK){
 						Singletone<InAppShop>.instance.UpdateSISGold(DBManager.GetFunds("coins"));
 						Singletone<InAppShop>.instance.AddGas(10);
 						ShowMessage("10 energy cell were added to your inventory!");
 					};
 					break;
 				case "big_energy_pack":
-					if(Singletone<InAppShop>.instance.gasTank < 40){
+					if(Singletone<InAppShop>.instance.gasTank < InAppShop.MAXIMUM_GAS_TANK){
 						Singletone<InAppShop>.instance.UpdateSISGold(DBManager.GetFunds("coins"));
 						Singletone<InAppShop>.instance.AddGas(20);
 						ShowMessage("20 energy cell were added to your inventory!");
 					};
 					break;
 				case "full_energy_pack":
-					if(Singletone<InAppShop>.instance.gasTank < 40){
+					if(Singletone<InAppShop>.instance.gasTank < InAppShop.MAXIMUM_GAS_TANK){
 						Singletone<InAppShop>.instance.UpdateSISGold(DBManager.GetFunds("coins"));
-						Singletone<InAppShop>.instance.AddGas(40);
+						Singletone<InAppShop>.instance.AddGas(InAppShop.MAXIMUM_GAS_TANK);
 						ShowMessage("Energy had been fully charged in your inventory!");
 					};
 					break;
