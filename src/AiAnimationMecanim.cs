@@ -234,8 +234,8 @@ public class AiAnimationMecanim : MonoBehaviour
 			combo = false;
 			
 			// Exactly one of hit and hitGuarded is set, and a single impact uses up the cover.
-			hit = isCovered == false ? true : false;
-			hitGuarded = isCovered == true ? true : false;
+			hit = !isCovered;
+			hitGuarded = isCovered;
 			
 			isCovered = false;
 			

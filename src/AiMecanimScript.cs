@@ -21,7 +21,7 @@ public class AiMecanimScript : MonoBehaviour
 		defensive,
 		idle
 	}
-	private AiMecanimScript.enemyState currentState;
+	private enemyState currentState;
 	private AiAnimationMecanim iaAnimationScript;
 	private float timeForNextAttack;
 	private float timeForNextState;
@@ -115,7 +115,7 @@ public class AiMecanimScript : MonoBehaviour
 		}
 		
 		iaAnimationScript = transform.GetComponent<AiAnimationMecanim>();
-		currentState = AiMecanimScript.enemyState.idle;
+		currentState = enemyState.idle;
 	}
 	
 	
@@ -157,19 +157,19 @@ public class AiMecanimScript : MonoBehaviour
 			// States
 			switch(currentState)
 			{
-				case AiMecanimScript.enemyState.idle:
+				case enemyState.idle:
 					break;
-				case AiMecanimScript.enemyState.offensive:
+				case enemyState.offensive:
 					Offensive();
 					break;
-				case AiMecanimScript.enemyState.defensive:
+				case enemyState.defensive:
 					Defensive();
 					break;
 			}
 		}else if(isStanding)
 		{
 			// Set idle state
-			currentState = AiMecanimScript.enemyState.idle;
+			currentState = enemyState.idle;
 			// While standing, this timer keeps growing, but ReturnToCombat resets it to 0.
 			timeForNextState += changeStateRatio;
 			iaAnimationScript.walking = false;
@@ -199,17 +199,17 @@ public class AiMecanimScript : MonoBehaviour
 			
 			if(state == 1)
 			{
-				currentState = AiMecanimScript.enemyState.idle;
+				currentState = enemyState.idle;
 				iaAnimationScript.walking = false;
 				timeForNextState += changeStateRatio;
 			}else if(state == 2)
 			{
-				currentState = AiMecanimScript.enemyState.defensive;
+				currentState = enemyState.defensive;
 				iaAnimationScript.walking = true;
 				timeForNextState += changeStateRatio * 0.5f;
 			}else if(state >= 3)
 			{
-				currentState = AiMecanimScript.enemyState.offensive;
+				currentState = enemyState.offensive;
 				iaAnimationScript.walking = true;
 				timeForNextState += changeStateRatio;
 			}

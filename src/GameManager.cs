@@ -84,7 +84,7 @@ public class GameManager : Singletone<GameManager>
 
 	private void Awake()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		Application.targetFrameRate = 60;
 		// Stored values are read first, so the zero checks below see saved progress; a stored 0 is
 		// repaired to the same defaults loadData uses and written back.
@@ -254,8 +254,7 @@ public class GameManager : Singletone<GameManager>
 
 	public void loadData()
 	{
-		string a = PlayerPrefs.GetString("Vibracion", "True");
-		vibrate = ((a == "True") ? true : false);
+		vibrate = PlayerPrefs.GetString("Vibracion", "True") == "True";
 		volume = PlayerPrefs.GetFloat("Volumen General", 1f);
 		_indexSkinSelected = PlayerPrefs.GetInt("skinSelected", 0);
 		_unlocksEnemies = PlayerPrefs.GetInt("unlocksEnemies", 5);
@@ -263,7 +262,7 @@ public class GameManager : Singletone<GameManager>
 		_unlocksSkins = PlayerPrefs.GetInt("unlocksSkins", 5);
 		// A missing "mode" key reads as 0, which means standard controls; saveData writes 1 only
 		// for pro mode.
-		_standardMode = ((PlayerPrefs.GetInt("mode") == 0) ? true : false);
+		_standardMode = PlayerPrefs.GetInt("mode") == 0;
 	}
 
 	public void saveData()
@@ -307,25 +306,25 @@ public class GameManager : Singletone<GameManager>
 		case Escenas.Battle:
 			// Restarts only when the clip changes, so moving between menus keeps the track going
 			// instead of starting it over.
-			if (base.audio.clip != battleMusic)
+			if (audio.clip != battleMusic)
 			{
-				base.audio.clip = battleMusic;
-				base.audio.Play();
+				audio.clip = battleMusic;
+				audio.Play();
 			}
-			if (!base.audio.isPlaying)
+			if (!audio.isPlaying)
 			{
-				base.audio.Play();
+				audio.Play();
 			}
 			break;
 		default:
-			if (base.audio.clip != menuMusic)
+			if (audio.clip != menuMusic)
 			{
-				base.audio.clip = menuMusic;
-				base.audio.Play();
+				audio.clip = menuMusic;
+				audio.Play();
 			}
-			if (!base.audio.isPlaying)
+			if (!audio.isPlaying)
 			{
-				base.audio.Play();
+				audio.Play();
 			}
 			break;
 		}

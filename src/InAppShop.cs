@@ -237,7 +237,7 @@ public class InAppShop : Singletone<InAppShop>
         //increase Gas
         this.gasTank += _gas;
         this.gasTank = Mathf.Clamp(gasTank, 0, MAXIMUM_GAS_TANK);
-        isGasTankFull = (gasTank == MAXIMUM_GAS_TANK) ? true : false;
+        isGasTankFull = gasTank == MAXIMUM_GAS_TANK;
 
         SaveGasValue(_gas);
     }
@@ -252,7 +252,7 @@ public class InAppShop : Singletone<InAppShop>
             //decrease Gas
             this.gasTank -= _gas;
             this.gasTank = Mathf.Clamp(gasTank, 0, MAXIMUM_GAS_TANK);
-            isGasTankFull = (gasTank == MAXIMUM_GAS_TANK) ? true : false;
+            isGasTankFull = gasTank == MAXIMUM_GAS_TANK;
             SaveGasValue(-_gas);
             // Spending gas restarts the refill timer, so time passed before the spend does not
             // count toward the next unit.
@@ -331,7 +331,7 @@ public class InAppShop : Singletone<InAppShop>
 
     public void ReloadGasTank()
     {
-        isGasTankFull = (gasTank == MAXIMUM_GAS_TANK) ? true : false;
+        isGasTankFull = gasTank == MAXIMUM_GAS_TANK;
 
         if (!isGasTankFull)
         {
@@ -342,10 +342,10 @@ public class InAppShop : Singletone<InAppShop>
             Debug.Log("ReloadGasTank: dateCurrent: " + dateCurrent + " dateLeftGame: " + gasSavedDate + " dateDiff: " + dateDiff);
 
             // 1441 / 5 = 288
-            int minutesSinceLastTime = Mathf.FloorToInt((float)(int)dateDiff.TotalMinutes);
-            // Integer division happens before the float cast, so partial intervals are dropped:
-            // 1441 minutes at 5 per unit gives 288 units.
-            int reloadUnitsGasTank = Mathf.FloorToInt((float)(minutesSinceLastTime / gasRechargeTime));
+            int minutesSinceLastTime = Mathf.FloorToInt((int)dateDiff.TotalMinutes);
+            // Integer division happens before the conversion to float, so partial intervals are
+            // dropped: 1441 minutes at 5 per unit gives 288 units.
+            int reloadUnitsGasTank = Mathf.FloorToInt(minutesSinceLastTime / gasRechargeTime);
 
             Debug.Log("ReloadGasTank: GasTank Provisioning, minutes since last time: " + minutesSinceLastTime + " Reload Units: " + reloadUnitsGasTank);
 
@@ -366,7 +366,7 @@ public class InAppShop : Singletone<InAppShop>
 
     public void ReloadVideosTank()
     {
-        bool isVideosTankFull = (videos == MAXIMUM_VIDEOS) ? true : false;
+        bool isVideosTankFull = videos == MAXIMUM_VIDEOS;
 
         if (!isVideosTankFull)
         {
@@ -376,7 +376,7 @@ public class InAppShop : Singletone<InAppShop>
 
             Debug.Log("ReloadVideosTank: dateCurrent: " + dateCurrent + " dateLeftGame: " + videosSavedDate + " dateDiff: " + dateDiff);
 
-            int minutesSinceLastTime = Mathf.FloorToInt((float)(int)dateDiff.TotalMinutes);
+            int minutesSinceLastTime = Mathf.FloorToInt((int)dateDiff.TotalMinutes);
             // Videos refill all at once: a full 5 only after videosRechargeTime minutes (720 = 12
             // hours), otherwise nothing.
             int reloadUnitsVideosTank = (minutesSinceLastTime >= videosRechargeTime) ? MAXIMUM_VIDEOS : 0; 
@@ -535,7 +535,7 @@ public class InAppShop : Singletone<InAppShop>
             videosSavedDate = DateTime.FromBinary(videosSavedDateLong);
         }
 
-        isGasTankFull = (gasTank == MAXIMUM_GAS_TANK) ? true : false;
+        isGasTankFull = gasTank == MAXIMUM_GAS_TANK;
     }
 
     private void ReadPurchasedProps()

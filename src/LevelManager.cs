@@ -110,7 +110,7 @@ public class LevelManager : Singletone<LevelManager>
 	private IEnumerator PlayAudio(AudioClip _audio, float _timeToWait)
 	{
 		yield return new WaitForSeconds(_timeToWait);
-		base.audio.PlayOneShot(_audio);
+		audio.PlayOneShot(_audio);
 	}
 
 	private IEnumerator Start()
@@ -126,7 +126,7 @@ public class LevelManager : Singletone<LevelManager>
 		_player = GameObject.FindWithTag("Player");
 		_enemy = GameObject.FindWithTag("Enemy");
 		_ring = GameObject.FindWithTag("Scenario");
-		if ((bool)_player)
+		if (_player)
 		{
 			if (_player.GetComponent<AutoRotate>() != null)
 			{
@@ -148,9 +148,9 @@ public class LevelManager : Singletone<LevelManager>
 			_player.GetComponent<playerAnimationMecanim>().winner = false;
 			_player.GetComponent<playerAnimationMecanim>().looser = false;
 		}
-		if ((bool)_enemy)
+		if (_enemy)
 		{
-			if ((bool)_enemy.GetComponent<AutoRotate>())
+			if (_enemy.GetComponent<AutoRotate>())
 			{
 				Object.Destroy(_enemy.GetComponent<AutoRotate>());
 			}
@@ -219,11 +219,11 @@ public class LevelManager : Singletone<LevelManager>
 		// AI back, so every round begins from the same state.
 		DisablePlayerScripts();
 		DisableEnemyScripts();
-        base.StartCoroutine(PlayAudio(fightAudio, 2f));
+        StartCoroutine(PlayAudio(fightAudio, 2f));
 		// Set before Clock starts counting, so Update does not see 0 and end the round again.
 		_currentSecond = secondsPerRound;
 		InvokeRepeating("Clock", 1f, 1f);
-		base.audio.PlayOneShot(BellAudio);
+		audio.PlayOneShot(BellAudio);
 		EnablePlayerScripts();
 		EnableEnemyScripts();
 		yield return 0;
@@ -282,7 +282,7 @@ public class LevelManager : Singletone<LevelManager>
 	{
 		_currentSecond = secondsPerRound;
 		CancelInvoke("Clock");
-		base.audio.PlayOneShot(BellAudio);
+		audio.PlayOneShot(BellAudio);
 		DisablePlayerScripts();
 		DisableEnemyScripts();
 		currentRound++;
@@ -372,8 +372,7 @@ public class LevelManager : Singletone<LevelManager>
 			if (playerWinCount >= enemyWinCount)
 			{
 				_player.transform.LookAt(Camera.main.transform.position);
-				Vector3 eulerAngles = _player.transform.eulerAngles;
-				_player.transform.eulerAngles = new Vector3(0f, eulerAngles.y, 0f);
+				_player.transform.eulerAngles = new Vector3(0f, _player.transform.eulerAngles.y, 0f);
 				_player.GetComponent<playerAnimationMecanim>().enabled = true;
 				_player.GetComponent<playerAnimationMecanim>().isIA = true;
 				_player.GetComponent<playerAnimationMecanim>().SetAllToFalse();
@@ -389,8 +388,7 @@ public class LevelManager : Singletone<LevelManager>
 				_player.GetComponent<playerAnimationMecanim>().SetAllToFalse();
 				_player.GetComponent<playerAnimationMecanim>().looser = true;
 				_enemy.transform.LookAt(Camera.main.transform.position);
-				Vector3 eulerAngles2 = _enemy.transform.eulerAngles;
-				_enemy.transform.eulerAngles = new Vector3(0f, eulerAngles2.y, 0f);
+				_enemy.transform.eulerAngles = new Vector3(0f, _enemy.transform.eulerAngles.y, 0f);
 				_enemy.GetComponent<AiAnimationMecanim>().SetAllToFalse();
 				_enemy.GetComponent<AiAnimationMecanim>().winner = true;
 				_enemy.GetComponent<AiAnimationMecanim>().enabled = true;
@@ -504,11 +502,11 @@ public class LevelManager : Singletone<LevelManager>
 		{
 			Object.Destroy(_player.GetComponent<AutoRotate>());
 		}
-		if ((bool)_player.GetComponent<RandomFight>())
+		if (_player.GetComponent<RandomFight>())
 		{
 			Object.Destroy(_player.GetComponent<RandomFight>());
 		}
-		if ((bool)_player.GetComponent<RandomFightMecanim>())
+		if (_player.GetComponent<RandomFightMecanim>())
 		{
 			Object.Destroy(_player.GetComponent<RandomFightMecanim>());
 		}
@@ -524,11 +522,11 @@ public class LevelManager : Singletone<LevelManager>
 		_player.GetComponent<playerAnimationMecanim>().winner = false;
 		_player.GetComponent<playerAnimationMecanim>().looser = false;
 		_player.GetComponent<playerCombat>().enabled = true;
-		if ((bool)_player.GetComponent<RandomFight>())
+		if (_player.GetComponent<RandomFight>())
 		{
 			Object.Destroy(_player.GetComponent<RandomFight>());
 		}
-		if ((bool)_player.GetComponent<RandomFightMecanim>())
+		if (_player.GetComponent<RandomFightMecanim>())
 		{
 			Object.Destroy(_player.GetComponent<RandomFightMecanim>());
 		}
@@ -536,19 +534,19 @@ public class LevelManager : Singletone<LevelManager>
 
 	private void DisableEnemyScripts()
 	{
-		if ((bool)_enemy)
+		if (_enemy)
 		{
 			_enemy.GetComponent<AiMecanimScript>().enabled = false;
 			_enemy.GetComponent<AiAnimationMecanim>().enabled = false;
-			if ((bool)_enemy.GetComponent<RandomFight>())
+			if (_enemy.GetComponent<RandomFight>())
 			{
 				Object.Destroy(_enemy.GetComponent<RandomFight>());
 			}
-			if ((bool)_enemy.GetComponent<RandomFightMecanim>())
+			if (_enemy.GetComponent<RandomFightMecanim>())
 			{
 				Object.Destroy(_enemy.GetComponent<RandomFightMecanim>());
 			}
-			if ((bool)_enemy.GetComponent<AutoRotate>())
+			if (_enemy.GetComponent<AutoRotate>())
 			{
 				Object.Destroy(_enemy.GetComponent<AutoRotate>());
 			}
@@ -557,21 +555,21 @@ public class LevelManager : Singletone<LevelManager>
 
 	private void EnableEnemyScripts()
 	{
-		if ((bool)_enemy)
+		if (_enemy)
 		{
 			_enemy.GetComponent<AiMecanimScript>().enabled = true;
 			_enemy.GetComponent<AiAnimationMecanim>().enabled = true;
 			_enemy.GetComponent<AiAnimationMecanim>().winner = false;
 			_enemy.GetComponent<AiAnimationMecanim>().looser = false;
-			if ((bool)_enemy.GetComponent<RandomFight>())
+			if (_enemy.GetComponent<RandomFight>())
 			{
 				Object.Destroy(_enemy.GetComponent<RandomFight>());
 			}
-			if ((bool)_enemy.GetComponent<RandomFightMecanim>())
+			if (_enemy.GetComponent<RandomFightMecanim>())
 			{
 				Object.Destroy(_enemy.GetComponent<RandomFightMecanim>());
 			}
-			if ((bool)_enemy.GetComponent<AutoRotate>())
+			if (_enemy.GetComponent<AutoRotate>())
 			{
 				Object.Destroy(_enemy.GetComponent<AutoRotate>());
 			}

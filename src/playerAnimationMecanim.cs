@@ -89,7 +89,7 @@ public class playerAnimationMecanim : MonoBehaviour{
 		myPlayerStatus = GetComponent<playerStatus>();
 		myComboMngr = FindObjectOfType<KeyComboMngr>();
 
-        _proController = Singletone<GameManager>.instance.IsProControllerMode() ? true : false;
+        _proController = Singletone<GameManager>.instance.IsProControllerMode();
 
         SetAllToFalse();
 		
@@ -198,8 +198,8 @@ public class playerAnimationMecanim : MonoBehaviour{
 						int cornerLeftRight = UnityEngine.Random.Range(0, 2);
 						// Punchs
 						if (punch) {
-							punchLeft = cornerLeftRight == 0 ? true : false;
-							punchRight = cornerLeftRight == 1 ? true : false;
+							punchLeft = cornerLeftRight == 0;
+							punchRight = cornerLeftRight == 1;
 							punchAmount = UnityEngine.Random.Range(1,5);
 						} else {
 							// Kick is only read when no punch fired this frame, so a kick press in
@@ -208,8 +208,8 @@ public class playerAnimationMecanim : MonoBehaviour{
 							cornerLeftRight = UnityEngine.Random.Range(0, 2);
 							// Kicks
 							if (kick) {
-								kickLeft = cornerLeftRight == 0 ? true : false;
-								kickRight = cornerLeftRight == 1 ? true : false;
+								kickLeft = cornerLeftRight == 0;
+								kickRight = cornerLeftRight == 1;
 								kickAmount = UnityEngine.Random.Range(1,5);
 							}
 						}	
@@ -526,8 +526,8 @@ public class playerAnimationMecanim : MonoBehaviour{
 			// Process Damage if there is no collision and it's not blocked
 			if(myPlayerCombat.CanAct())
 			{
-				hit = isCovered ? false : true;
-				hitGuarded = isCovered ? true : false;
+				hit = !isCovered;
+				hitGuarded = isCovered;
 			}
 			
 			
