@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Turns the flags set by AiMecanimScript into Animator parameters once per frame, after Update has
@@ -56,9 +55,6 @@ public class AiAnimationMecanim : MonoBehaviour
 	[HideInInspector]
 	public bool knockDown = false;
 
-	// STATIC
-	static Dictionary<string, int> dk;
-	
 	// At startup get the references to the relevant components.
 	void Start () 
 	{

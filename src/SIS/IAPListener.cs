@@ -1,6 +1,5 @@
 using SIS;
 
-using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -13,8 +12,6 @@ namespace SIS
 	{
 
 		public bool debug;
-
-		private static Dictionary<string, int> wl;
 
 		/// <summary>
 		/// Handlers are attached to static events, so each OnEnable must be matched by OnDisable;
