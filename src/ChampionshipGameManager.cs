@@ -54,8 +54,8 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
         {
             // The cube map is parented to this transform so that it moves with the camera rig
             // until a battle is chosen.
-            GameObject game = (GameObject)Object.Instantiate(_cubeMap, new Vector3(4f, -50f, -6.5f), Quaternion.Euler(new Vector3(270f, 0, 0)));
-            game.transform.parent = transform;
+            GameObject cubeMap = (GameObject)Object.Instantiate(_cubeMap, new Vector3(4f, -50f, -6.5f), Quaternion.Euler(new Vector3(270f, 0, 0)));
+            cubeMap.transform.parent = transform;
         }
 
         // _indexEnemySelected starts at 0, so the first enemy's skybox is shown at start.
@@ -226,7 +226,6 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
                 // be longer than 12 characters, or Substring throws.
                 return "Select Boss    ( " + (_indexEnemySelected + 1) + " de " + _enemies.Length + " )\n[FF0000]" + textTitle.Substring(12, textTitle.Length - 12) + "[-]";
             case Scene.eSkin:
-                textTitle = _enemies[_indexEnemySelected].name;
                 return "Select Skin    ( " + (_indexSkinSelected + 1) + " de " + _skins.Length + " )\n";
         }
 
@@ -236,22 +235,22 @@ public class ChampionshipGameManager : MonoBehaviour, IManager
     private void checkUnlocked()
     {
         int unlocks = 0;
-        int numImprove = 0;
+        int indexSelected = 0;
         switch (_currentScene)
         {
             case Scene.eEnemy:
                 unlocks = Singletone<GameManager>.instance.getUnlocksEnemies();
-                numImprove = _indexEnemySelected;
+                indexSelected = _indexEnemySelected;
                 break;
             case Scene.eSkin:
                 unlocks = Singletone<GameManager>.instance.getUnlocksSkins();
-                numImprove = _indexSkinSelected;
+                indexSelected = _indexSkinSelected;
                 break;
         }
 
         // Indices at or beyond the unlock count are locked. For example, 3 unlocks allow indices
         // 0–2, and Continue is blocked while locked.
-        if (numImprove >= unlocks)
+        if (indexSelected >= unlocks)
         {
             _candado.gameObject.SetActive(true);
             _canPressContinue = false;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HUDAdapterIOS : MonoBehaviour {
     int offset = -5;
-    int startAppOfsset = -45;
+    int startAppOffset = -45;
     bool first_time = true;
 	// Use this for initialization
 	void Start () {
@@ -24,7 +24,7 @@ public class HUDAdapterIOS : MonoBehaviour {
         {
             foreach (Transform t in this.transform)
             {
-                subir_boton(t,startAppOfsset);
+                subir_boton(t,startAppOffset);
             }
         }
     }

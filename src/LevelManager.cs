@@ -619,18 +619,18 @@ public class LevelManager : Singletone<LevelManager>
 
 	public void debugPanel(string text, bool add = true)
 	{
-		GameObject gameObject = null;
+		GameObject labelObject = null;
         // The label is looked up by the "Finish" tag only when no label is assigned.
         if (_debugLabel == null)
         {
-            gameObject = GameObject.FindWithTag("Finish");
+            labelObject = GameObject.FindWithTag("Finish");
         }
         // Returns without writing only when there is no label at all.
-        if (gameObject == null && _debugLabel == null)
+        if (labelObject == null && _debugLabel == null)
         {
             return;
         }
-        if (gameObject != null) _debugLabel = gameObject.GetComponent<UILabel>();
+        if (labelObject != null) _debugLabel = labelObject.GetComponent<UILabel>();
         if (!add)
         {
             _debugLabel.text = text;

@@ -271,8 +271,8 @@ public class ResultManager : MonoBehaviour , IManager
 	/// The world championship achievement is added to, not in place of, the achievement for the
 	/// defeated boss.
 	/// </summary>
-	private void ReportAchievement(bool isWoldChampionShip = false){
-		if(isWoldChampionShip) {
+	private void ReportAchievement(bool isWorldChampionship = false){
+		if(isWorldChampionship) {
 			SA_Singleton<GooglePlayManager>.instance.UnlockAchievement("achievement_world_championship");
 		}
 

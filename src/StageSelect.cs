@@ -17,7 +17,7 @@ public class StageSelect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        int offset = 0;
+        int counter = 0;
         // Each StageUnit's index is its position in this search order, and every UISprite under
         // stages must carry a StageUnit.
         UISprite[] spritesFromChilds = stages.GetComponentsInChildren<UISprite>();
@@ -26,8 +26,8 @@ public class StageSelect : MonoBehaviour {
 
         foreach (UISprite unit in spritesFromChilds)
         {
-            unit.GetComponent<StageUnit>().index = offset;
-            internalList[offset++] = unit.gameObject;
+            unit.GetComponent<StageUnit>().index = counter;
+            internalList[counter++] = unit.gameObject;
         }
 
         if (Singletone<GameManager>.instance.getModeGame())

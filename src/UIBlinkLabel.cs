@@ -6,7 +6,7 @@ public class UIBlinkLabel : MonoBehaviour {
     public bool startBlinking ;
 
     private float blinkTimer;
-    private float internalBlinkSpeed;
+    private float blinkPhase;
 
     UILabel myLbl;
 
@@ -37,7 +37,7 @@ public class UIBlinkLabel : MonoBehaviour {
     {
         blinkTimer = _time;
         // Restarting the phase at 0 makes the first blink start from alpha 0.
-        internalBlinkSpeed = 0;
+        blinkPhase = 0;
     }
 
     void BlinkEffect()
@@ -45,7 +45,7 @@ public class UIBlinkLabel : MonoBehaviour {
         Color currentColor = myLbl.color;
 
         blinkTimer -= Time.deltaTime;
-        internalBlinkSpeed += Time.deltaTime * blinkSpeed;
+        blinkPhase += Time.deltaTime * blinkSpeed;
 
         if (blinkTimer < 0)
         {
@@ -57,7 +57,7 @@ public class UIBlinkLabel : MonoBehaviour {
         {
             // Alpha goes 0 to 1 and back; a full cycle lasts 2 / blinkSpeed seconds, 0.2 seconds
             // at speed 10.
-            currentColor.a = Mathf.PingPong(internalBlinkSpeed, 1);
+            currentColor.a = Mathf.PingPong(blinkPhase, 1);
             myLbl.color = currentColor;
         }
 

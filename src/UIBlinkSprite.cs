@@ -5,14 +5,14 @@ public class UIBlinkSprite : MonoBehaviour {
     public float blinkSpeed = 10;
 
     private float blinkTimer;
-    private float internalBlinkSpeed;
+    private float blinkPhase;
 
-    UISprite mySR;
+    UISprite mySprite;
 
     // Use this for initialization
     void Start()
     {
-        mySR = GetComponent<UISprite>();
+        mySprite = GetComponent<UISprite>();
         // The sprite always starts blinking, with no end time.
         ActivateBlinkEffect(float.MaxValue);
     }
@@ -35,28 +35,28 @@ public class UIBlinkSprite : MonoBehaviour {
     void ActivateBlinkEffect(float _time)
     {
         blinkTimer = _time;
-        internalBlinkSpeed = 0;
+        blinkPhase = 0;
     }
 
     void BlinkEffect()
     {
-        Color currentColor = mySR.color;
+        Color currentColor = mySprite.color;
 
         blinkTimer -= Time.deltaTime;
-        internalBlinkSpeed += Time.deltaTime * blinkSpeed;
+        blinkPhase += Time.deltaTime * blinkSpeed;
 
         if (blinkTimer < 0)
         {
             // Alpha is set to 1 so the sprite is never left half-faded once the timer runs out.
             currentColor.a = 1;
-            mySR.color = currentColor;
+            mySprite.color = currentColor;
             blinkTimer = 0;
         }
         else
         {
             // A full fade cycle lasts 2 / blinkSpeed seconds, 0.2 seconds at speed 10.
-            currentColor.a = Mathf.PingPong(internalBlinkSpeed, 1);
-            mySR.color = currentColor;
+            currentColor.a = Mathf.PingPong(blinkPhase, 1);
+            mySprite.color = currentColor;
         }
 
     }

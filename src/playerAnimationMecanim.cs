@@ -265,7 +265,7 @@ public class playerAnimationMecanim : MonoBehaviour{
 		}
 
 
-	} // END of LateUpfate()
+	} // END of LateUpdate()
 	
 	float GetHorizontalAxis ()
 	{
@@ -284,20 +284,20 @@ public class playerAnimationMecanim : MonoBehaviour{
 	bool GetInputPunch ()
 	{
 		
-		bool _bool = false;
+		bool pressed = false;
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_bool  = myInputManager.buttonState[1].down;
+			pressed  = myInputManager.buttonState[1].down;
 			
-			if(_bool)
+			if(pressed)
 				myInputManager.buttonState[1].down = false;
 			
 			
 		}
 		
-		return _bool;
+		return pressed;
 		
 
 	}
@@ -305,56 +305,56 @@ public class playerAnimationMecanim : MonoBehaviour{
 	bool GetInputKick ()
 	{
 		
-		bool _bool = false;
+		bool pressed = false;
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_bool  = myInputManager.buttonState[2].down;
+			pressed  = myInputManager.buttonState[2].down;
 			
-			if(_bool)
+			if(pressed)
 				myInputManager.buttonState[2].down = false;
 		}
 		
-		return _bool;
+		return pressed;
 		
 	}
 
 	bool GetInputCombo ()
 	{
 		
-		bool _bool = false;
+		bool pressed = false;
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_bool  = myInputManager.buttonState[3].down;
+			pressed  = myInputManager.buttonState[3].down;
 			
-			if(_bool)
+			if(pressed)
 				myInputManager.buttonState[3].down = false;
 		}
 		
-		return _bool;
+		return pressed;
 		
 	}
 
 	bool GetInputComboPro ()
 	{
 		
-		bool _bool = false;
+		bool pressed = false;
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_bool  = myInputManager.buttonStatePro[5].down;
+			pressed  = myInputManager.buttonStatePro[5].down;
 				
 			// Input Reseting
-			if(_bool)
+			if(pressed)
 				myInputManager.buttonStatePro[5].down = false;
 			
 		}
 		
-		return _bool;
+		return pressed;
 		
 	}
 		
@@ -365,27 +365,27 @@ public class playerAnimationMecanim : MonoBehaviour{
 	int GetInputPunchPro ()
 	{
 		
-		int _int= 0; 
+		int side= 0; 
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_int  = myInputManager.buttonStatePro[1].down ? 1 : 0;
+			side  = myInputManager.buttonStatePro[1].down ? 1 : 0;
 			
-			if(_int == 0)
-				_int  = myInputManager.buttonStatePro[2].down ? 2 : 0;
+			if(side == 0)
+				side  = myInputManager.buttonStatePro[2].down ? 2 : 0;
 			
 			
 			
 			// Input Reseting
-			if(_int > 0)
+			if(side > 0)
 			{
 				myInputManager.buttonStatePro[1].down = false;
 				myInputManager.buttonStatePro[2].down = false;
 			}
 		}
 		
-		return _int;
+		return side;
 		
 	}
 	
@@ -393,25 +393,25 @@ public class playerAnimationMecanim : MonoBehaviour{
 		int GetInputKickPro ()
 	{
 		
-		int _int= 0; 
+		int side= 0; 
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_int  = myInputManager.buttonStatePro[3].down ? 1 : 0;
+			side  = myInputManager.buttonStatePro[3].down ? 1 : 0;
 			
-			if(_int == 0)
-				_int  = myInputManager.buttonStatePro[4].down ? 2 : 0;
+			if(side == 0)
+				side  = myInputManager.buttonStatePro[4].down ? 2 : 0;
 			
 			// Input Reseting
-			if(_int > 0)
+			if(side > 0)
 			{
 				myInputManager.buttonStatePro[3].down = false;
 				myInputManager.buttonStatePro[4].down = false;
 			}
 		}
 		
-		return _int;
+		return side;
 		
 	}
 	
@@ -423,18 +423,18 @@ public class playerAnimationMecanim : MonoBehaviour{
 	bool GetInputGuard ()
 	{
 		
-		bool _bool= false; 
+		bool pressed= false; 
 		
 		if(myPlayerCombat.CanAct())
 		{
 		
-			_bool  = myInputManager.buttonState[0].press;
+			pressed  = myInputManager.buttonState[0].press;
 			
 			// In case UFC button is not pressed by don't know, check if arcade button is pressed also
-			if(!_bool)
-				_bool  = myInputManager.buttonStatePro[0].press;
+			if(!pressed)
+				pressed  = myInputManager.buttonStatePro[0].press;
 			
-			if(_bool)
+			if(pressed)
 			{
 				myInputManager.buttonState[0].down = false;
 				myInputManager.buttonStatePro[0].down = false;
@@ -443,7 +443,7 @@ public class playerAnimationMecanim : MonoBehaviour{
 			
 		}
 		
-		return _bool;	
+		return pressed;	
 	}
 	
 	
