@@ -528,10 +528,10 @@ public class InAppShop : Singletone<InAppShop>
 
             // A missing gas date defaults to now, so a fresh install gets no refill for time
             // before the first launch.
-            long gasSavedDateLong = Convert.ToInt64(PlayerPrefs.GetString("gasSavedDate", System.DateTime.Now.ToBinary().ToString()));
+            long gasSavedDateLong = Convert.ToInt64(PlayerPrefs.GetString("gasSavedDate", DateTime.Now.ToBinary().ToString()));
             gasSavedDate = DateTime.FromBinary(gasSavedDateLong);
 
-            long videosSavedDateLong = Convert.ToInt64(PlayerPrefs.GetString("videosSavedDate", System.DateTime.Now.ToBinary().ToString()));
+            long videosSavedDateLong = Convert.ToInt64(PlayerPrefs.GetString("videosSavedDate", DateTime.Now.ToBinary().ToString()));
             videosSavedDate = DateTime.FromBinary(videosSavedDateLong);
         }
 

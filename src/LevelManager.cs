@@ -412,7 +412,6 @@ public class LevelManager : Singletone<LevelManager>
 		{
 			_player.transform.position = new Vector3(4.15f, 0.07f, 3.8f);
 			_player.transform.rotation = Quaternion.Euler(Vector3.up * 220f);
-			_player.transform.rotation = Quaternion.Euler(Vector3.up * 220f);
 			_player.GetComponent<playerAnimationMecanim>().enabled = true;
 			_player.GetComponent<playerAnimationMecanim>().isIA = true;
 			_player.GetComponent<playerAnimationMecanim>().SetAllToFalse();

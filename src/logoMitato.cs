@@ -7,19 +7,19 @@ public class logoMitato : MonoBehaviour
 {
 	public float _timeStamp;
     public int sceneToLoad = 1;
-	private bool firstTime = false;
+	private bool levelRequested = false;
 	// Update is called once per frame
 	void Update () 
 	{
-		if(firstTime)
+		if(levelRequested)
 			return;
 		
 		_timeStamp -= Time.deltaTime;
-		if(_timeStamp <= 0 && !firstTime)
+		if(_timeStamp <= 0 && !levelRequested)
 		{
             Application.LoadLevel(sceneToLoad);
 			// Set once, so later frames do not request the load again.
-			firstTime = true;
+			levelRequested = true;
 		}
 	}
 }
